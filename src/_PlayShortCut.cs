@@ -23,7 +23,7 @@ public class _PlayShortCut : MonoBehaviour
                 obj.EnablingTween();
             }
             PlayerController.instance.SetTextScore();
-            CinematicController.instance.StartGame();
+            CinematicController.instance.StartCoroutine("StartGame");
         }
     }
 }

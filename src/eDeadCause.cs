@@ -1,0 +1,8 @@
+public enum eDeadCause
+{
+	DEAD_PEDESTRIAN,
+	DEAD_CAR,
+	DEAD_DOG,
+	DEAD_UPPERCUT,
+	DEAD_ROBBERY
+}

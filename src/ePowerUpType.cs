@@ -1,0 +1,7 @@
+public enum ePowerUpType
+{
+	POWER_UP_NONE,
+	POWER_UP_COIN,
+	POWER_UP_WHISTLE,
+	POWER_UP_BUBBLE
+}
