@@ -84,6 +84,8 @@ public class StageGenerator : MonoBehaviour {
 
 		if(TutorialController.isFirst)
 			TutorialController.ActivateTutorial();
+
+		BuildStage();
 	}
 
 	public void BuildStage() {

@@ -13,12 +13,15 @@ namespace UnityEngine
 		internal class Invocation { public string method; public float due, repeat; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
+		/// <summary>Every object in the world, in creation order, for the host to show.</summary>
+		public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
 		static readonly Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
 		static readonly List<KeyValuePair<int, AsyncOperation>> pendingLoads = new List<KeyValuePair<int, AsyncOperation>>();
 		static readonly Dictionary<long, bool> contacts = new Dictionary<long, bool>();
 		static readonly Dictionary<long, BoxCollider[]> contactPairs = new Dictionary<long, BoxCollider[]>();
 		static readonly Dictionary<Object, long> ids = new Dictionary<Object, long>();
 		static List<Action> later = new List<Action>();
+		static Dictionary<FieldInfo, object> initial;
 		internal static bool building, makingAssets;
 		internal static int frame;
 		public static bool quit;
@@ -36,15 +39,23 @@ namespace UnityEngine
 		}
 
 		/// <summary>Ends the running game, as a new process would start: every static field of the
-		/// game's and the stand-ins' classes goes back to its initial value.</summary>
+		/// game's and the stand-ins' classes goes back to the value it had before the first game.</summary>
 		public static void Reset(string dataPath, int seed)
 		{
-			foreach (Type t in typeof(Engine).Assembly.GetTypes())
+			if (initial == null)
 			{
-				if (t.ContainsGenericParameters || t == typeof(Engine)) continue;
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+				initial = new Dictionary<FieldInfo, object>();
+				foreach (Type t in typeof(Engine).Assembly.GetTypes())
+					if (!t.ContainsGenericParameters && t != typeof(Engine))
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+							if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
+			}
+			foreach (var pair in initial)
+			{
+				object value = pair.Value;
+				if (value is Array) value = ((Array)value).Clone();
+				else if (value is IEnumerable && value.GetType().IsGenericType) value = Activator.CreateInstance(value.GetType(), value);
+				pair.Key.SetValue(null, value);
 			}
 			objects.Clear(); later.Clear(); scenes.Clear(); pendingLoads.Clear(); contacts.Clear(); contactPairs.Clear(); ids.Clear();
 			errors.Clear(); log.Clear();

@@ -73,11 +73,11 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				if (GetComponent(r.type) == null) AddComponent(r.type);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(r.type) == null) AddComponent(r.type);
 			Engine.ComponentAdded(c);
 			return c;
 		}
