@@ -465,17 +465,17 @@ public static class Scenes
 		shortcut.disableObject = new List<GameObject> { Shared("startPopup") };
 		shortcut.enablingTween = new List<UIDelay> { C<UIDelay>(Shared("gatchaPlay")) };
 
-		var fight = O("FightingObstacle", null, 0, 0, 60);
+		var fight = O("FightingObstacle", null, 0, 0, 600);
 		fight.AddComponent<Animator>();
 		Model("Human", fight);
 		Box(Model("Char", fight), 0.8f, 2f, 0.8f, false);
 		C<FightingObstacle>(fight).texture = Assets<Texture>("Fighting", 2);
-		var manhole = O("SewerObstacle", null, 1, 0, 80);
+		var manhole = O("SewerObstacle", null, 1, 0, 620);
 		Box(manhole, 0.8f, 1f, 0.8f, true);
 		Model("SewerMan", manhole, 0, -1f);
 		Model("Cap", manhole);
 		C<SewerObstacle>(manhole);
-		var dog = O("DogObstacle", null, -1, 0, 100);
+		var dog = O("DogObstacle", null, -1, 0, 640);
 		dog.AddComponent<Animator>();
 		dog.AddComponent<BoxCollider>().isTrigger = true;
 		C<DogObstacle>(dog);

@@ -1449,6 +1449,7 @@ public class PlayerController : MonoBehaviour
         NGUIButtonController.instance.EnableGameObject(cameraPrefab[0].transform.parent.gameObject);
         SetCamera();
         isPlay = true;
+        AnalyticsController.StartTiming("Game", "GameDuration", "MainGameScene");
     }
 
     #region Cinematic's End
