@@ -16,7 +16,8 @@ public class Play : IDisposable
 	public readonly string data = Path.Combine(Path.GetTempPath(), "queue-test-" + Guid.NewGuid().ToString("N"));
 	public Host host;
 
-	/// <summary>Starts the game; prefs are saved PlayerPrefs to start from, as a previous run left them.</summary>
+	/// <summary>Starts the game; prefs are saved PlayerPrefs to start from, as a previous run left them
+	/// (a number is kept as an int unless it starts with ').</summary>
 	public Play(int seed = 1, params string[] prefs)
 	{
 		Directory.CreateDirectory(data);
@@ -25,7 +26,7 @@ public class Play : IDisposable
 		{
 			int number;
 			bool isInt = int.TryParse(prefs[i + 1], out number);
-			lines.Add((isInt ? "i" : "s") + "\t" + Uri.EscapeDataString(prefs[i]) + "\t" + Uri.EscapeDataString(prefs[i + 1]));
+			lines.Add((isInt ? "i" : "s") + "\t" + Uri.EscapeDataString(prefs[i]) + "\t" + Uri.EscapeDataString(prefs[i + 1].TrimStart('\'')));
 		}
 		File.WriteAllLines(Path.Combine(data, "playerprefs.txt"), lines);
 		Restart(seed);
@@ -37,6 +38,12 @@ public class Play : IDisposable
 		if (host != null) PlayerPrefs.Save();
 		host = new Host(data, seed);
 		host.Wait(3f);
+	}
+
+	/// <summary>Saved state of a player past the first run and the day's first play.</summary>
+	public static string[] Played(params string[] prefs)
+	{
+		return new[] { "First", "1", "trialLastDate", DateTime.Now.ToShortDateString(), "trialPlayNumber", "1" }.Concat(prefs).ToArray();
 	}
 
 	public PlayerController Player { get { return PlayerController.instance; } }
