@@ -361,7 +361,7 @@ public static class Scenes
 
 		var player = O("Player", null, -1, 0, -(20.8918f - 7 * QueueDistance));
 		player.tag = "Player";
-		Box(player, 0.8f, 1f, 0.8f, false);
+		Box(player, 0.8f, 2f, 0.8f, false).center = new Vector3(0, 0.5f, 0);
 		O("Trail", player, 0, 0, 0, false);
 		var bumperObject = O("Bumper", player, 0, 0, -6);
 		Box(bumperObject, 1f, 1f, 1f, false);
@@ -369,7 +369,7 @@ public static class Scenes
 		var bumper = C<BumperController>(bumperObject);
 		bumper.anim = bumperObject.AddComponent<Animator>();
 		var recycle = O("RecycleCollider", player, 0, 0, 90);
-		Box(recycle, 30f, 40f, 200f, true);
+		Box(recycle, 30f, 200f, 200f, true);
 		C<RecycleController>(recycle);
 		var controller = C<PlayerController>(player);
 		controller.slipSpeed = 12f;

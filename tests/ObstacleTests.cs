@@ -1,0 +1,103 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 7, 9 and 10: obstacles, power-ups and bones, placed in the next queue slot.</summary>
+public class ObstacleTests
+{
+	static T Next<T>(Play play, System.Action place, int ahead = 1) where T : Component
+	{
+		StageGenerator.instance.currentQueuePositionZ = play.Player.transform.position.z + ahead * Scenes.QueueDistance;
+		place();
+		T found = null;
+		foreach (GameObject go in Engine.Objects)
+		{
+			T c = go.GetComponent<T>();
+			if (c != null && go.activeInHierarchy && System.Math.Abs(go.transform.position.z - StageGenerator.instance.currentQueuePositionZ + Scenes.QueueDistance) < 0.1f) found = c;
+		}
+		return found;
+	}
+
+	static void StepTo(Play play, float x)
+	{
+		play.Click(x < 0 ? "leftButton" : "rightButton");
+		play.Wait(0.3f);
+	}
+
+	[Fact]
+	public void ObstaclesTossShootRiseAndUppercut()
+	{
+		using (var play = new Play(1, Play.Played()))
+		{
+			play.StartRun();
+			var trap = Next<TrapObstacle>(play, StageGenerator.instance.SetTrapObstacle);
+			StepTo(play, trap.transform.position.x);
+			Assert.False(play.Player.isMoveEnabled);
+			Assert.True(play.Player.playerChar.transform.position.y > 1f);
+			play.Wait(1f);
+			Assert.True(play.Player.isMoveEnabled);
+			Assert.False(trap.gameObject.activeSelf);
+
+			var robber = Next<RobberObstacle>(play, StageGenerator.instance.SetRobberObstacle, 3);
+			Assert.Equal(-2f, robber.transform.position.x);
+			play.Wait(0.3f);
+			Assert.True(robber.bulletObject.activeSelf);
+			Assert.True(robber.bulletObject.transform.position.x > -2f);
+
+			var sewer = Next<SewerObstacle2>(play, StageGenerator.instance.SetSewerObstacle, 2);
+			Transform man = sewer.transform.Find("SewerMan");
+			float down = man.localPosition.y;
+			play.Wait(2.5f);
+			Assert.True(man.localPosition.y > down);
+
+			var uppercut = Next<UppercutObstacle>(play, StageGenerator.instance.SetUppercutObstacle);
+			Assert.Equal(0f, uppercut.transform.position.x);
+			play.Wait(1.5f);
+			Assert.True(uppercut.anim[uppercut.Victim].transform.position.y > 5f);
+			StepTo(play, uppercut.Victim == 0 ? -1 : 1);
+			Assert.False(play.Player.isBump);
+			play.Wait(2.5f);
+			Assert.Equal(eDeadCause.DEAD_UPPERCUT, play.Player.deadCause);
+			Assert.True(play.Player.isBump);
+		}
+	}
+
+	[Fact]
+	public void PowerUpsCostCoinsAndTheWhistleStopsTheDogForFiveSeconds()
+	{
+		using (var play = new Play(1, Play.Played("soomla.balance.currency_coin", "160")))
+		{
+			play.Click("PowerUp");
+			Assert.False(PowerUpController.instance.bubbleButton.isEnabled);
+			play.Click("Whistle");
+			Assert.Equal(10, QueueStoreHandler.Coins);
+			Assert.Equal("10", play.Player.coinLabel.text);
+			play.StartRun();
+			play.Step();
+			play.Click("dogWhistleButton");
+			float gauge = play.Player.progressBar.value;
+			play.Wait(4.5f);
+			Assert.Equal(gauge, play.Player.progressBar.value);
+			play.Wait(1f);
+			Assert.True(play.Player.progressBar.value > gauge);
+		}
+	}
+
+	[Fact]
+	public void ABoneChangesTheDogsPaceForATime()
+	{
+		using (var play = new Play(1, Play.Played()))
+		{
+			play.StartRun();
+			play.Step();
+			float pace = play.Player.increamentValue;
+			var bone = Next<BoneObstacle>(play, StageGenerator.instance.SetBoneObstacle);
+			StepTo(play, bone.boneModel.transform.position.x);
+			Assert.Equal(pace, play.Player.normalSpeed);
+			float change = play.Player.increamentValue / pace;
+			Assert.True(System.Math.Abs(change - 1.3f) < 1e-4 || System.Math.Abs(change - 0.7f) < 1e-4);
+			Assert.Equal(5f, play.Player.boneTimerValue);
+			play.Wait(5f);
+			Assert.Equal(pace, play.Player.increamentValue);
+		}
+	}
+}
