@@ -554,6 +554,8 @@ public static class Scenes
 		Button(over, "adsButton", () => UnityAdsSingleton.instance.ShowAds(), () => NGUIButtonController.instance.DisableGameObject(Shared("adsButton")));
 		Button(over, "fbButton", () => NGUIButtonController.instance.FacebookClick());
 		Button(over, "twButton", () => NGUIButtonController.instance.TwitterClick());
+		C<UISprite>(Shared("fbCheck", over)).spriteName = "Check";
+		C<UISprite>(Shared("twCheck", over)).spriteName = "Check";
 		var overTween = C<TweenPosition>(over);
 		overTween.from = new Vector3(0, -200, 0);
 		overTween.duration = 0.3f;

@@ -1,0 +1,140 @@
+using System.Linq;
+using Soomla.Profile;
+using Soomla.Store;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 13, 16, 17, 18 and 20: the scenes, the store, sharing and analytics.</summary>
+public class StoreTests
+{
+	static Play InList(params string[] prefs)
+	{
+		var play = new Play(1, Play.Played(prefs));
+		play.Click("CharacterList");
+		play.Wait(0.5f);
+		Assert.Equal(2, Application.loadedLevel);
+		return play;
+	}
+
+	[Fact]
+	public void TheCharacterListIsReachedWithThePoolsCleardAndLeftByBackOrTheBackKey()
+	{
+		using (var play = new Play(1, Play.Played()))
+		{
+			play.StartRun();
+			play.Step();
+			play.Click("pauseButton");
+			play.Click("PauseQuit");
+			play.Wait(0.5f);
+			Assert.Equal(0, play.Player.score);
+			Assert.True(play.Screen.ContainsKey("startPopup"));
+			play.Click("CharacterList");
+			play.Wait(0.1f);
+			Assert.Equal(2, Application.loadedLevel);
+			Assert.DoesNotContain(Engine.Objects, go => go.GetComponent<QueueController>() != null && go.activeSelf);
+			Assert.Contains(play.Hits, hit => hit.StartsWith("timing Loading/MainGameSceneToCharacterListScene/MainGameScene/"));
+			Assert.Equal("Master Kai", CharacterCenterCollider.instance.characterCode);
+			Assert.True(CharacterListController.instance.charPreviewFocus.activeSelf);
+			play.Press(KeyCode.Escape);
+			Assert.Equal(2, Application.loadedLevel);
+			play.Click("CloseGatcha");
+			play.Press(KeyCode.Escape);
+			play.Wait(0.1f);
+			Assert.Equal(1, Application.loadedLevel);
+			Assert.True(play.Screen.ContainsKey("startPopup"));
+			play.Click("CharacterList");
+			play.Wait(0.1f);
+			play.Click("Back");
+			play.Wait(0.1f);
+			Assert.Equal(1, Application.loadedLevel);
+		}
+	}
+
+	[Fact]
+	public void BillingAnswersUnpaidSoBuyUnlocksNothing()
+	{
+		using (var play = InList())
+		{
+			Assert.Equal("USD0.99", QueueStoreHandler.GetOfflinePrice("Master Kai"));
+			play.Click("buyButton");
+			Assert.Equal(0, DatabaseController.GetRealCharIsGot(1));
+			Assert.True(play.Screen.ContainsKey("buyButton"));
+		}
+	}
+
+	[Fact]
+	public void APaidPurchaseUnlocksTheCharacterForGood()
+	{
+		using (var play = InList())
+		{
+			StoreInventory.BillingPaysForTests = true;
+			play.Click("buyButton");
+			Assert.True(DatabaseController.RetrieveDataFromName("Master Kai").isGot);
+			Assert.Equal(1, DatabaseController.GetRealCharIsGot(1));
+			Assert.True(play.Screen.ContainsKey("selectButton"));
+			Assert.Equal("Master Kai", play.Screen["debugLabel"]);
+			Assert.Contains("transaction order.1/Master Kai/0.99/USD", play.Hits);
+			Assert.Contains("event Market Purchased/Item Purchased/Master Kai/1", play.Hits);
+
+			play.Restart();
+			Assert.Equal(1, DatabaseController.GetRealCharIsGot(1));
+		}
+	}
+
+	[Fact]
+	public void TheFirstStartRestoresPurchasesOnce()
+	{
+		using (var play = new Play(1, "soomla.balance.Zeus", "1"))
+		{
+			CharData zeus = DatabaseController.RetrieveDataFromName("Zeus");
+			Assert.True(zeus.isGot);
+			Assert.Equal(1, DatabaseController.GetRealCharIsGot(zeus.id - 1));
+			Assert.Equal(1, PlayerPrefs.GetInt("firstTimeIAP_Restored"));
+			Assert.Equal(0, QueueStoreHandler.Coins);
+		}
+	}
+
+	[Fact]
+	public void SharingLogsInPostsAndChecksTheButton()
+	{
+		using (var play = new Play(1, Play.Played()))
+		{
+			play.StartRun();
+			play.Player.PlayerDead();
+			play.Wait(0.5f);
+			play.Click("NoThanks");
+			play.Wait(1f);
+			play.Click("fbButton");
+			play.Wait(0.1f);
+			Assert.True(SoomlaProfile.IsLoggedIn(Provider.FACEBOOK));
+			Assert.StartsWith("FACEBOOK: I achieved the score of 1!", SoomlaProfile.posts.Single());
+			Assert.False(NGUIButtonController.instance.fbButton.isEnabled);
+			Assert.True(play.Screen.ContainsKey("fbCheck"));
+			Assert.Contains("social Facebook/Share/player", play.Hits);
+			play.Click("twButton");
+			play.Wait(0.1f);
+			Assert.StartsWith("TWITTER: In OMFQ", SoomlaProfile.posts.Last());
+			Assert.True(play.Screen.ContainsKey("twCheck"));
+		}
+	}
+
+	[Fact]
+	public void AnalyticsGetsScreensEventsAndTimings()
+	{
+		using (var play = new Play(1, Play.Played()))
+		{
+			play.StartRun();
+			play.Wait(1f);
+			play.Player.PlayerDead();
+			play.Wait(0.5f);
+			play.Click("NoThanks");
+			play.Wait(1f);
+			Assert.Equal("screen LoadingScene", play.Hits[0]);
+			Assert.Contains("screen MainGameScene", play.Hits);
+			Assert.Contains("event PlayerStatistics/ScoreInOneGame/0-50/0", play.Hits);
+			Assert.Contains("event PlayerStatistics/CoinsInOneGame/0-5/0", play.Hits);
+			Assert.Contains(play.Hits, hit => hit.StartsWith("timing Game/GameDuration/MainGameScene/"));
+			Assert.True(Play.Find("AnalyticsController").GetComponent<GoogleAnalyticsV3>().sessionActive);
+		}
+	}
+}
