@@ -636,6 +636,7 @@ public static class Scenes
 			character.charName = names[i];
 			character.part = 1;
 			Model("Char", card);
+			if (card.transform.position.x == 0) focus.focusedChar = character;
 		}
 		Button(null, "buyButton", () => NGUIButtonController.instance.BuyCharacter());
 		Button(null, "selectButton");

@@ -103,8 +103,10 @@ public class Play : IDisposable
 		Wait(0.35f);
 	}
 
+	/// <summary>The game logged no error, as the engine does for an exception in a script.</summary>
 	public void Dispose()
 	{
 		try { Directory.Delete(data, true); } catch (IOException) { }
+		Assert.Empty(Engine.errors);
 	}
 }
