@@ -124,6 +124,26 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void AnIntersectionBringsCarsAndTheLightAndEveryThirdChangesTheTheme()
+	{
+		using (var play = Running())
+		{
+			StageGenerator stage = StageGenerator.instance;
+			int theme = stage.buildingIndex;
+			stage.CarObstacle();
+			Assert.Equal(stage.currentGroundPositionZ, CarObstacle.instance.transform.position.z);
+			play.Wait(5.1f);
+			Assert.Contains("trigChange", CarObstacle.instance.anim.triggers);
+			Assert.Same(CarObstacle.instance.trafficTexture[CarObstacle.instance.trafficLight ? 1 : 0],
+				CarObstacle.instance.trafficLightGO.GetComponent<Renderer>().material.mainTexture);
+			stage.CarObstacle();
+			Assert.Equal(theme, stage.buildingIndex);
+			stage.CarObstacle();
+			Assert.Equal(stage.availableTheme[1], stage.buildingIndex);
+		}
+	}
+
+	[Fact]
 	public void PooledObstaclesAreClonesThatWakeWhenThePoolHandsThemOut()
 	{
 		using (var play = Running())

@@ -29,6 +29,7 @@ public class RunTests
 			Assert.Equal("Appreciation-Great", play.Player.appreciationSprite.spriteName);
 			Assert.Equal(1, CloudTransitionController.instance.textureIndex);
 			Assert.True(StageGenerator.instance.groundCounter > grounds + 10);
+			Assert.True(CarObstacle.instance.transform.position.z > 0f);
 			Assert.True(Engine.Objects.Count(go => go.name.StartsWith("Queue-") && go.activeSelf) > 5);
 			Assert.False(play.Player.isBump);
 		}
