@@ -51,6 +51,22 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void TheBackKeyClosesTheGetCharacterPopupAndCountsTheOwnedCharacters()
+	{
+		using (var play = InList("isGotList", "'31"))
+		{
+			Play.Find("getCharacterPopup").SetActive(true);
+			CharacterListController.instance.gatchaParticle.Play();
+			play.Press(KeyCode.Escape);
+			Assert.False(Play.Find("getCharacterPopup").activeSelf);
+			Assert.True(Play.Find("gatchaMachine").activeSelf);
+			Assert.False(CharacterListController.instance.gatchaParticle.isPlaying);
+			Assert.Equal(100.0, GooglePlayGames.PlayGamesPlatform.Instance.progress["achievement_20"]);
+			Assert.False(GooglePlayGames.PlayGamesPlatform.Instance.progress.ContainsKey("achievement_21"));
+		}
+	}
+
+	[Fact]
 	public void BillingAnswersUnpaidSoBuyUnlocksNothing()
 	{
 		using (var play = InList())
