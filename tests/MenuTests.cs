@@ -8,9 +8,8 @@ public class MenuTests
 	[Fact]
 	public void PauseResumesAndTheOptionsAreKeptBetweenRuns()
 	{
-		using (var play = new Play(1, Play.Played()))
+		using (var play = Play.Started())
 		{
-			play.StartRun();
 			play.Click("pauseButton");
 			Assert.True(play.Player.isPause);
 			Assert.True(play.Screen.ContainsKey("pausePopup"));
@@ -63,9 +62,8 @@ public class MenuTests
 	[Fact]
 	public void TheRateReminderComesAfterTenGameOversThenFifteenAfterLater()
 	{
-		using (var play = new Play(1, Play.Played("ratePlayNumber", "9")))
+		using (var play = Play.Started("ratePlayNumber", "9"))
 		{
-			play.StartRun();
 			play.Player.PlayerDead();
 			play.Wait(0.5f);
 			play.Click("NoThanks");

@@ -26,9 +26,8 @@ public class ObstacleTests
 	[Fact]
 	public void ObstaclesTossShootRiseAndUppercut()
 	{
-		using (var play = new Play(1, Play.Played()))
+		using (var play = Play.Started())
 		{
-			play.StartRun();
 			var trap = Next<TrapObstacle>(play, StageGenerator.instance.SetTrapObstacle);
 			StepTo(play, trap.transform.position.x);
 			Assert.False(play.Player.isMoveEnabled);
@@ -85,9 +84,8 @@ public class ObstacleTests
 	[Fact]
 	public void ABoneChangesTheDogsPaceForATime()
 	{
-		using (var play = new Play(1, Play.Played()))
+		using (var play = Play.Started())
 		{
-			play.StartRun();
 			play.Step();
 			float pace = play.Player.increamentValue;
 			var bone = Next<BoneObstacle>(play, StageGenerator.instance.SetBoneObstacle);

@@ -46,6 +46,14 @@ public class Play : IDisposable
 		return new[] { "First", "1", "trialLastDate", DateTime.Now.ToShortDateString(), "trialPlayNumber", "1" }.Concat(prefs).ToArray();
 	}
 
+	/// <summary>A game started from that saved state, in a run past its intro.</summary>
+	public static Play Started(params string[] prefs)
+	{
+		var play = new Play(1, Played(prefs));
+		play.StartRun();
+		return play;
+	}
+
 	public PlayerController Player { get { return PlayerController.instance; } }
 	public Dictionary<string, string> Screen { get { return Host.Screen(); } }
 	public List<string> Hits { get { return Find("AnalyticsController").GetComponent<GoogleAnalyticsV3>().hits; } }

@@ -15,9 +15,8 @@ public class RewardTests
 	[Fact]
 	public void StreetCoinsAreBankedAtDeathAndTheFreeGiftComesEveryTwelveHours()
 	{
-		using (var play = new Play(1, Play.Played("AdsTutorial", "Done")))
+		using (var play = Play.Started("AdsTutorial", "Done"))
 		{
-			play.StartRun();
 			StageGenerator.instance.currentQueuePositionZ = play.Player.transform.position.z + Scenes.QueueDistance;
 			StageGenerator.instance.SetSewerObstacle();
 			play.Click("leftButton");
@@ -47,9 +46,8 @@ public class RewardTests
 	[Fact]
 	public void TheFirstDeathOffersARevivePlacedByTheDeadCauseAndTheSecondEndsTheRun()
 	{
-		using (var play = new Play(1, Play.Played()))
+		using (var play = Play.Started())
 		{
-			play.StartRun();
 			play.Step();
 			Bump(play);
 			Assert.True(play.Screen.ContainsKey("reviveOfferPopup"));

@@ -6,10 +6,9 @@ using Xunit;
 /// thresholds, and the engine's part in them (pools, prefab clones, inspector values).</summary>
 public class RulesTests
 {
-	static Play Running(params string[] prefs)
+	static Play Running()
 	{
-		var play = new Play(1, Play.Played(prefs));
-		play.StartRun();
+		var play = Play.Started();
 		play.Step();
 		return play;
 	}

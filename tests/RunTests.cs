@@ -6,17 +6,10 @@ using Xunit;
 /// <summary>Jobs 4 to 11 and 22: a run from the first step to game over.</summary>
 public class RunTests
 {
-	static Play Started(params string[] prefs)
-	{
-		var play = new Play(1, Play.Played(prefs));
-		play.StartRun();
-		return play;
-	}
-
 	[Fact]
 	public void StepsScorePraiseAndKeepTheRoadComing()
 	{
-		using (var play = Started("HighScore", "20", "CharacterID", "1", "CharacterName", "Master Kai", "isGotList", "'3"))
+		using (var play = Play.Started("HighScore", "20", "CharacterID", "1", "CharacterName", "Master Kai", "isGotList", "'3"))
 		{
 			int grounds = StageGenerator.instance.groundCounter;
 			for (int i = 0; i < 10; i++) play.Step();
@@ -38,7 +31,7 @@ public class RunTests
 	[Fact]
 	public void TheDogsGaugeFillsWarnsAndSendsTheDogThatBites()
 	{
-		using (var play = Started())
+		using (var play = Play.Started())
 		{
 			play.Wait(3f);
 			Assert.Equal(0f, play.Player.progressBar.value);
@@ -57,7 +50,7 @@ public class RunTests
 	[Fact]
 	public void BumpingEndsTheRunInTheGameOverScreenAndTheScoresAreKept()
 	{
-		using (var play = Started())
+		using (var play = Play.Started())
 		{
 			for (int i = 0; i < 3; i++) play.Step();
 			play.Click(play.Blocked(-1) ? "leftButton" : "rightButton");

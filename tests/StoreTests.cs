@@ -19,9 +19,8 @@ public class StoreTests
 	[Fact]
 	public void TheCharacterListIsReachedWithThePoolsCleardAndLeftByBackOrTheBackKey()
 	{
-		using (var play = new Play(1, Play.Played()))
+		using (var play = Play.Started())
 		{
-			play.StartRun();
 			play.Step();
 			play.Click("pauseButton");
 			play.Click("PauseQuit");
@@ -113,9 +112,8 @@ public class StoreTests
 	[Fact]
 	public void SharingLogsInPostsAndChecksTheButton()
 	{
-		using (var play = new Play(1, Play.Played()))
+		using (var play = Play.Started())
 		{
-			play.StartRun();
 			play.Player.PlayerDead();
 			play.Wait(0.5f);
 			play.Click("NoThanks");
@@ -137,9 +135,8 @@ public class StoreTests
 	[Fact]
 	public void AnalyticsGetsScreensEventsAndTimings()
 	{
-		using (var play = new Play(1, Play.Played()))
+		using (var play = Play.Started())
 		{
-			play.StartRun();
 			play.Wait(1f);
 			play.Player.PlayerDead();
 			play.Wait(0.5f);
