@@ -51,13 +51,15 @@ public class Host
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
 		string argument = words.Length > 1 ? words[1].Trim() : string.Empty;
+		KeyCode key;
+		float seconds;
 		switch (words[0].ToLowerInvariant())
 		{
-			case "press": Press((KeyCode)Enum.Parse(typeof(KeyCode), argument, true)); break;
+			case "press" when Enum.TryParse(argument, true, out key): Press(key); break;
 			case "click": if (!Click(argument)) return "no active button " + argument + "\n"; break;
-			case "wait": Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "wait" when float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds): Wait(seconds); break;
 			case "": return string.Empty;
-			default: return "commands: press KEY, click NAME, wait SECONDS\n";
+			default: return "commands: press KEY (" + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + "), click NAME, wait SECONDS\n";
 		}
 		return Changes();
 	}
