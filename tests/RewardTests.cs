@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -15,30 +16,35 @@ public class RewardTests
 	[Fact]
 	public void StreetCoinsAreBankedAtDeathAndTheFreeGiftComesEveryTwelveHours()
 	{
-		using (var play = Play.Started("AdsTutorial", "Done"))
+		using (var play = new Play(1, Play.Played("AdsTutorial", "Done", "soomla.balance.currency_coin", "30")))
 		{
+			play.Click("PowerUp");
+			play.Click("Coin");
+			play.StartRun();
+			Assert.True(PowerUpController.instance.coinBarrier.activeSelf);
 			StageGenerator.instance.currentQueuePositionZ = play.Player.transform.position.z + Scenes.QueueDistance;
 			StageGenerator.instance.SetSewerObstacle();
-			play.Click("leftButton");
+			GameObject sewer = Engine.Objects.First(go => go.GetComponent<SewerObstacle2>() != null && go.activeSelf);
+			play.Click(sewer.transform.position.x < 0 ? "leftButton" : "rightButton");
 			play.Wait(0.5f);
-			Assert.Equal(1, play.Player.coinReceive);
-			Assert.Equal("1", play.Player.coinLabel.text);
+			Assert.Equal(2, play.Player.coinReceive);
+			Assert.Equal("2", play.Player.coinLabel.text);
 			Assert.Equal(0, QueueStoreHandler.Coins);
 			play.Player.PlayerDead();
 			play.Wait(1f);
 			play.Click("NoThanks");
 			play.Wait(1f);
-			Assert.Equal(1, QueueStoreHandler.Coins);
+			Assert.Equal(2, QueueStoreHandler.Coins);
 			Assert.True(play.Screen.ContainsKey("freeCoinObject"));
 			Assert.False(Play.Find("gatchaPlay").activeSelf);
 			play.Click("freeCoinObject");
-			Assert.Equal(101, QueueStoreHandler.Coins);
-			Assert.Equal("101", play.Player.coinLabel.text);
+			Assert.Equal(102, QueueStoreHandler.Coins);
+			Assert.Equal("102", play.Player.coinLabel.text);
 			Assert.True(Play.Find("gatchaPlay").activeSelf);
 			Assert.False(Play.Find("freeCoinObject").activeSelf);
 
 			play.Restart();
-			Assert.Equal(101, QueueStoreHandler.Coins);
+			Assert.Equal(102, QueueStoreHandler.Coins);
 			Assert.False(Play.Find("freeCoinObject").activeSelf);
 		}
 	}
