@@ -17,8 +17,8 @@ namespace UnityEngine
 		public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
 		static readonly Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>>();
 		static readonly List<KeyValuePair<int, AsyncOperation>> pendingLoads = new List<KeyValuePair<int, AsyncOperation>>();
-		static readonly Dictionary<long, bool> contacts = new Dictionary<long, bool>();
-		static readonly Dictionary<long, BoxCollider[]> contactPairs = new Dictionary<long, BoxCollider[]>();
+		class Contact { public BoxCollider a, b; public bool trigger; }
+		static readonly Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
 		static readonly Dictionary<Object, long> ids = new Dictionary<Object, long>();
 		static List<Action> later = new List<Action>();
 		static Dictionary<FieldInfo, object> initial;
@@ -57,7 +57,7 @@ namespace UnityEngine
 				else if (value is IEnumerable && value.GetType().IsGenericType) value = Activator.CreateInstance(value.GetType(), value);
 				pair.Key.SetValue(null, value);
 			}
-			objects.Clear(); later.Clear(); scenes.Clear(); pendingLoads.Clear(); contacts.Clear(); contactPairs.Clear(); ids.Clear();
+			objects.Clear(); later.Clear(); scenes.Clear(); pendingLoads.Clear(); contacts.Clear(); ids.Clear();
 			errors.Clear(); log.Clear();
 			building = makingAssets = quit = false;
 			frame = 0;
@@ -359,8 +359,7 @@ namespace UnityEngine
 					if (!contacts.ContainsKey(key))
 					{
 						bool trigger = colliders[i].isTrigger || colliders[j].isTrigger;
-						contacts[key] = trigger;
-						contactPairs[key] = new[] { colliders[i], colliders[j] };
+						contacts[key] = new Contact { a = colliders[i], b = colliders[j], trigger = trigger };
 						if (trigger) Pair(colliders[i], colliders[j], "OnTriggerEnter");
 						else
 						{
@@ -368,16 +367,14 @@ namespace UnityEngine
 							SendAll(colliders[j].gameObject, "OnCollisionEnter", new Collision(colliders[i]));
 						}
 					}
-					else if (contacts[key]) Pair(colliders[i], colliders[j], "OnTriggerStay");
+					else if (contacts[key].trigger) Pair(colliders[i], colliders[j], "OnTriggerStay");
 				}
 			foreach (long key in new List<long>(contacts.Keys))
 			{
 				if (now.Contains(key)) continue;
-				bool trigger = contacts[key];
-				BoxCollider[] pair = contactPairs[key];
+				Contact contact = contacts[key];
 				contacts.Remove(key);
-				contactPairs.Remove(key);
-				if (trigger && !pair[0].destroyed && !pair[1].destroyed) Pair(pair[0], pair[1], "OnTriggerExit");
+				if (contact.trigger && !contact.a.destroyed && !contact.b.destroyed) Pair(contact.a, contact.b, "OnTriggerExit");
 			}
 		}
 
