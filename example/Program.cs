@@ -3,7 +3,7 @@
 //   click NAME     touches the active, enabled button of that name, then one frame
 //   wait SECONDS   frames of 1/60 s
 // After each command it prints what changed on the screen: visible labels, visible sprites and
-// active popups. Options: --data DIR (PlayerPrefs and the database; or QUEUE_DATA), --seed N (or
+// active popups, and the address the game opened. Options: --data DIR (PlayerPrefs and the database; or QUEUE_DATA), --seed N (or
 // QUEUE_SEED).
 using System;
 using System.Collections.Generic;
@@ -32,15 +32,15 @@ public class Host
 
 	public void Press(KeyCode key) { Engine.Step(FrameTime, key); }
 
-	/// <summary>A touch on the button: only an active, enabled one answers.</summary>
+	/// <summary>A touch on the button in the next frame: only an active, enabled one answers.</summary>
 	public bool Click(string name)
 	{
 		foreach (GameObject go in Engine.Objects)
 		{
 			UIButton button = go.GetComponent<UIButton>();
-			if (go.name == name && button != null && go.activeInHierarchy && button.Click())
+			if (go.name == name && button != null && button.Answers)
 			{
-				Engine.Step(FrameTime);
+				Engine.Step(FrameTime, () => button.Click());
 				return true;
 			}
 		}
@@ -93,6 +93,8 @@ public class Host
 		}
 		foreach (var pair in shown) if (!now.ContainsKey(pair.Key)) text.AppendLine(pair.Key + ": (hidden)");
 		for (; errorsShown < Engine.errors.Count; errorsShown++) text.AppendLine("error: " + (Environment.GetEnvironmentVariable("QUEUE_DEBUG") != null ? Engine.errors[errorsShown] : Engine.errors[errorsShown].Split('\n')[0]));
+		if (Application.openedURL != null) text.AppendLine("opened " + Application.openedURL);
+		Application.openedURL = null;
 		if (Engine.quit) text.AppendLine("(the game has quit)");
 		shown = now;
 		return text.ToString();

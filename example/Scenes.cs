@@ -277,6 +277,7 @@ public static class Scenes
 				robber.speed = 6f;
 				robber.delayValue = 2f;
 				foreach (string part in name == "Robbery" ? new[] { "PoliceThief" } : new[] { "Gangster", "Cop" }) Model(part, go);
+				if (name == "Robbery") go.transform.Find("PoliceThief").GetComponent<Renderer>().sharedMaterials = new[] { new Material { name = "Police" }, new Material { name = "Thief" } };
 				break;
 			case "Uppercut":
 			case "Samurai":
@@ -385,7 +386,7 @@ public static class Scenes
 		controller.particleTexture = Assets<Texture>("ParticleTexture", 6);
 		controller.cloudTex = Assets<Texture>("Cloud", 8);
 		controller.coinSFX = player.AddComponent<AudioSource>();
-		var rig = O("CameraRig", null, 0, 5, 0, false);
+		var rig = O("CameraRig", null, 0, 5, 0);
 		controller.cameraPrefab = new Camera[2];
 		for (int i = 0; i < 2; i++)
 		{
@@ -640,7 +641,7 @@ public static class Scenes
 		}
 		Button(null, "buyButton", () => NGUIButtonController.instance.BuyCharacter());
 		Button(null, "selectButton");
-		Button(null, "Back", () => NGUIButtonController.instance.GoToMainScreen());
+		Button(null, "Back", () => NGUIButtonController.instance.GoToMainScreen(), () => CharacterListController.instance.ResetRestart());
 		var machine = Shared("gatchaMachine");
 		C<GatchaController>(O("GatchaController", machine));
 		Button(machine, "CloseGatcha", () => NGUIButtonController.instance.DisableGameObject(machine));

@@ -112,17 +112,16 @@ public class AnalyticsController : MonoBehaviour {
 
 	static public void StartTiming(string timingCategory, string timingName, string timingLabel) {
 		string key = ConstructTimingKey(timingCategory, timingName, timingLabel);
-		// Dictionary.Add throws if the same category, name and label are started again before
-		// StopTiming removes them.
-		instance.timingStartTimes.Add(key, Time.realtimeSinceStartup);
+		// A start of the same category, name and label before StopTiming replaces the pending one.
+		instance.timingStartTimes[key] = Time.realtimeSinceStartup;
 	}
 
 	static public void StopTiming(string timingCategory, string timingName, string timingLabel, bool isSendToAnalytics = true) {
 		string key = ConstructTimingKey(timingCategory, timingName, timingLabel);
 		if (instance.timingStartTimes.ContainsKey(key)) {
 			float startTime = instance.timingStartTimes[key];
-			// Interval is seconds times 100, so 1.234 s is sent as 123, truncated toward zero.
-			long timingInterval = (long)((Time.realtimeSinceStartup - startTime) * 100f);
+			// Interval is in milliseconds, so 1.234 s is sent as 1234, truncated toward zero.
+			long timingInterval = (long)((Time.realtimeSinceStartup - startTime) * 1000f);
 			if (isSendToAnalytics) {
 				LogTiming(timingCategory, timingInterval, timingName, timingLabel);
 			}
@@ -150,7 +149,7 @@ public class AnalyticsController : MonoBehaviour {
 		} else if (instance.loadingTimingStartTime.Count > 0) {
 			string key = instance.loadingTimingStartTime.Keys.Last();
 			float startTime = instance.loadingTimingStartTime[key];
-			long timingInterval = (long)((Time.realtimeSinceStartup - startTime) * 100f);
+			long timingInterval = (long)((Time.realtimeSinceStartup - startTime) * 1000f);
 			string timingCategory, timingName, timingLabel;
 			DeconstructTimingKey(key, out timingCategory, out timingName, out timingLabel);
 			LogTiming(timingCategory, timingInterval, timingName, timingLabel);

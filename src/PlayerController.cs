@@ -324,6 +324,13 @@ public class PlayerController : MonoBehaviour
 
         #endregion
 
+        if (PlayerPrefs.GetInt("isRestart", 0) == 1)
+        {
+            NGUIButtonController.instance.DisableGameObject(NGUIButtonController.instance.startPopup);
+            NGUIButtonController.instance.trialSystemPopup.GetComponent<TrialSystemController>().OnButtonPlay();
+            StartCor();
+        }
+
     }
 
     // Update is called once per frame
@@ -1198,20 +1205,20 @@ public class PlayerController : MonoBehaviour
 
         #region Analytics
         int analyticIndex = 0;
-        // Score buckets are 50 wide up to 250, then 100 wide, with 500 and above in the last one;
+        // Score buckets are 50 wide up to 250, then 100 wide, with above 500 in the last one;
         // index 8 must stay within AnalyticsController.scoreRange.
-        if (score < 250)
+        if (score <= 250)
         {
-            if (score < 50)
+            if (score <= 50)
             {
                 analyticIndex = 0;
-            } else if (score < 100)
+            } else if (score <= 100)
             {
                 analyticIndex = 1;
-            } else if (score < 150)
+            } else if (score <= 150)
             {
                 analyticIndex =2;
-            } else if (score < 200)
+            } else if (score <= 200)
             {
                 analyticIndex = 3;
             }
@@ -1220,15 +1227,15 @@ public class PlayerController : MonoBehaviour
                 analyticIndex = 4;
             }
         }
-        else if (score < 300)
+        else if (score <= 300)
         {
             analyticIndex = 5;
         }
-        else if (score < 400)
+        else if (score <= 400)
         {
             analyticIndex = 6;
         }
-        else if (score < 500)
+        else if (score <= 500)
         {
             analyticIndex = 7;
         }
@@ -1238,17 +1245,17 @@ public class PlayerController : MonoBehaviour
         }
 
         AnalyticsController.LogEvent("PlayerStatistics", "ScoreInOneGame", AnalyticsController.scoreRange[analyticIndex], score);
-        // Coin buckets are 5 wide below 20 and 10 wide up to 50; index 7 must stay within
+        // Coin buckets are 5 wide up to 20 and 10 wide up to 50; index 7 must stay within
         // AnalyticsController.coinRange.
-        if (coinGet < 20)
+        if (coinGet <= 20)
         {
-            if (coinGet < 5)
+            if (coinGet <= 5)
             {
                 analyticIndex = 0;
-            } else if (coinGet < 10)
+            } else if (coinGet <= 10)
             {
                 analyticIndex = 1;
-            } else if (coinGet < 15)
+            } else if (coinGet <= 15)
             {
                 analyticIndex = 2;
             }
@@ -1259,11 +1266,11 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            if (coinGet < 30)
+            if (coinGet <= 30)
                 analyticIndex = 4;
-            else if (coinGet < 40)
+            else if (coinGet <= 40)
                 analyticIndex = 5;
-            else if (coinGet < 50)
+            else if (coinGet <= 50)
                 analyticIndex = 6;
             else
                 analyticIndex = 7;
@@ -1294,9 +1301,8 @@ public class PlayerController : MonoBehaviour
             show = true;
         }
 
-        // The gift is offered only after the ads tutorial is done; the gift tutorial is shown
-        // until the first gift is claimed.
-        if (show && PlayerPrefs.GetString("AdsTutorial", "No") == "Done")
+        // The gift tutorial is shown until the first gift is claimed.
+        if (show)
         {
             if (PlayerPrefs.GetString("FreeGiftTutorial", "No") == "No")
             {

@@ -36,6 +36,7 @@ public class PowerUpController : MonoBehaviour {
 	
 	private bool dogStop = false;
 	private float dogTimer = 0.0f;
+	private bool popupOpen = false;
 	
 	public GameObject dogWhistleButton;
 	
@@ -67,9 +68,20 @@ public class PowerUpController : MonoBehaviour {
 		// The popup is switched on only while its buttons are set up, and switched off again
 		// before Start returns.
 		powerupPopup.SetActive(true);
+		SetButtons();
+		powerupPopup.SetActive(false);
+	}
+
+	/// <summary>
+	/// The buttons follow the balance: set at Start and each time the popup opens.
+	/// </summary>
+	void SetButtons () {
+		coinButton.isEnabled = whistleButton.isEnabled = bubbleButton.isEnabled = true;
+		foreach (UIWidget widget in new UIWidget[] { coinLabel, coinLabel2, coinSprite, coinButtonIcon, coinButtonIcon2, coinIcon,
+			whistleLabel, whistleSprite, whistleButtonIcon, whistleButtonIcon2, whistleIcon, bubbleLabel, bubbleSprite, bubbleButtonIcon, bubbleButtonIcon2, bubbleIcon })
+			widget.color = Color.white;
 		// The thresholds 30, 150 and 200 match the costs deducted in ChooseCoin, ChooseWhistle and
-		// ChooseBubble, so change them together. They are checked once here, so the buttons do not
-		// follow coin changes made later in the scene.
+		// ChooseBubble, so change them together.
 		if (QueueStoreHandler.Coins < 30) {
 			coinButton.isEnabled = false;
 			coinButton.SetState(UIButtonColor.State.Disabled, true);
@@ -100,11 +112,13 @@ public class PowerUpController : MonoBehaviour {
 			bubbleButtonIcon2.color = disabledColor;
 			bubbleIcon.color = disabledColor;
 		}
-		powerupPopup.SetActive(false);
 	}
 	
 	// Update is called once per frame
 	void Update () {
+		if (powerupPopup.activeSelf && !popupOpen) SetButtons();
+		popupOpen = powerupPopup.activeSelf;
+
 		if (dogStop) {
 			dogTimer -= Time.deltaTime;
 			// The timer counts down by frame time, so 5.0 is real seconds whatever the frame rate.

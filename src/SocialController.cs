@@ -77,8 +77,7 @@ public class SocialController : MonoBehaviour {
 	}
 	
 	void UpdateDescription () {
-		// Reports one more than the stored score. For example, a score of 99 reads "score of 100".
-		linkDescription = "I achieved the score of " + (PlayerController.instance.score + 1).ToString() + "! Try to beat me if you can! ";
+		linkDescription = "I achieved the score of " + PlayerController.instance.score.ToString() + "! Try to beat me if you can! ";
 	}
 	
 	void onSoomlaProfileInitialized () {

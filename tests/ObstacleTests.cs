@@ -70,6 +70,9 @@ public class ObstacleTests
 			play.Click("Whistle");
 			Assert.Equal(10, QueueStoreHandler.Coins);
 			Assert.Equal("10", play.Player.coinLabel.text);
+			play.Click("PowerUp");
+			Assert.False(PowerUpController.instance.coinButton.isEnabled);
+			play.Click("PowerUp");
 			play.StartRun();
 			play.Step();
 			play.Click("dogWhistleButton");

@@ -32,10 +32,11 @@ public class Play : IDisposable
 		Restart(seed);
 	}
 
-	/// <summary>Quits and starts the program again on the same data.</summary>
-	public void Restart(int seed = 1)
+	/// <summary>Quits and starts the program again on the same data, or on none (a new install).</summary>
+	public void Restart(int seed = 1, bool reinstall = false)
 	{
 		if (host != null) PlayerPrefs.Save();
+		if (reinstall) { Directory.Delete(data, true); Directory.CreateDirectory(data); }
 		host = new Host(data, seed);
 		host.Wait(3f);
 	}
@@ -72,10 +73,11 @@ public class Play : IDisposable
 		return null;
 	}
 
-	/// <summary>Play, the intro, and on a first run the tutorial's five steps and its mask.</summary>
+	/// <summary>Play (which Retry does itself), the intro, and on a first run the tutorial's five
+	/// steps and its mask.</summary>
 	public void StartRun()
 	{
-		Click("Play");
+		if (PlayerPrefs.GetInt("isRestart") == 0) Click("Play");
 		Wait(1.6f);
 		if (TutorialController.isFirst)
 		{

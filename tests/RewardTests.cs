@@ -16,7 +16,7 @@ public class RewardTests
 	[Fact]
 	public void StreetCoinsAreBankedAtDeathAndTheFreeGiftComesEveryTwelveHours()
 	{
-		using (var play = new Play(1, Play.Played("AdsTutorial", "Done", "soomla.balance.currency_coin", "30")))
+		using (var play = new Play(1, Play.Played("soomla.balance.currency_coin", "30")))
 		{
 			play.Click("PowerUp");
 			play.Click("Coin");

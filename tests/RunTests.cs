@@ -72,4 +72,25 @@ public class RunTests
 			Assert.Equal(4 * Scenes.QueueDistance - 5f, Play.Find("bestScoreLabel").transform.position.z, 3);
 		}
 	}
+
+	[Fact]
+	public void QuitThenPlayInTheNextFrameOrRetryAloneStartsTheNextRun()
+	{
+		using (var play = Play.Started())
+		{
+			foreach (string button in new[] { "Quit", "Retry" })
+			{
+				play.Player.PlayerDead();
+				play.Wait(0.5f);
+				play.Click("NoThanks");
+				play.Wait(1f);
+				play.Click(button);
+				if (button == "Quit") play.Click("Play");
+				play.Wait(3f);
+				Assert.True(play.Player.isPlay);
+				Assert.False(play.Screen.ContainsKey("startPopup"));
+			}
+			Assert.Equal(4, PlayerPrefs.GetInt("trialPlayNumber"));
+		}
+	}
 }

@@ -97,6 +97,9 @@ public class StartTests
 			play.Wait(0.1f);
 			Assert.Equal(0, play.Player.score);
 			Assert.True(Play.Find("startPopup").activeSelf);
+			play.Click("Play");
+			play.Wait(2.8f);
+			Assert.True(play.Player.isPlay);
 		}
 	}
 }

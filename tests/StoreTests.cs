@@ -93,19 +93,21 @@ public class StoreTests
 
 			play.Restart();
 			Assert.Equal(1, DatabaseController.GetRealCharIsGot(1));
+			play.Restart(1, true);
+			Assert.True(DatabaseController.RetrieveDataFromName("Master Kai").isGot);
+			Assert.Equal(1, PlayerPrefs.GetInt("firstTimeIAP_Restored"));
 		}
 	}
 
 	[Fact]
-	public void TheFirstStartRestoresPurchasesOnce()
+	public void TheFirstStartsRestoreOwnsNoUnpaidBalanceOfTheDataFolder()
 	{
 		using (var play = new Play(1, "soomla.balance.Zeus", "1"))
 		{
 			CharData zeus = DatabaseController.RetrieveDataFromName("Zeus");
-			Assert.True(zeus.isGot);
-			Assert.Equal(1, DatabaseController.GetRealCharIsGot(zeus.id - 1));
+			Assert.False(zeus.isGot);
+			Assert.Equal(0, DatabaseController.GetRealCharIsGot(zeus.id - 1));
 			Assert.Equal(1, PlayerPrefs.GetInt("firstTimeIAP_Restored"));
-			Assert.Equal(0, QueueStoreHandler.Coins);
 		}
 	}
 
@@ -114,6 +116,7 @@ public class StoreTests
 	{
 		using (var play = Play.Started())
 		{
+			for (int i = 0; i < 4; i++) play.Step();
 			play.Player.PlayerDead();
 			play.Wait(0.5f);
 			play.Click("NoThanks");
@@ -121,7 +124,7 @@ public class StoreTests
 			play.Click("fbButton");
 			play.Wait(0.1f);
 			Assert.True(SoomlaProfile.IsLoggedIn(Provider.FACEBOOK));
-			Assert.StartsWith("FACEBOOK: I achieved the score of 1!", SoomlaProfile.posts.Single());
+			Assert.StartsWith("FACEBOOK: I achieved the score of 4!", SoomlaProfile.posts.Single());
 			Assert.False(NGUIButtonController.instance.fbButton.isEnabled);
 			Assert.True(play.Screen.ContainsKey("fbCheck"));
 			Assert.Contains("social Facebook/Share/player", play.Hits);
@@ -137,16 +140,21 @@ public class StoreTests
 	{
 		using (var play = Play.Started())
 		{
-			play.Wait(1f);
+			play.Click("pauseButton");
+			play.Wait(17f);
+			play.Click("Resume");
+			play.Player.score = 50;
+			play.Player.coinGet = 5;
 			play.Player.PlayerDead();
 			play.Wait(0.5f);
 			play.Click("NoThanks");
 			play.Wait(1f);
 			Assert.Equal("screen LoadingScene", play.Hits[0]);
 			Assert.Contains("screen MainGameScene", play.Hits);
-			Assert.Contains("event PlayerStatistics/ScoreInOneGame/0-50/0", play.Hits);
-			Assert.Contains("event PlayerStatistics/CoinsInOneGame/0-5/0", play.Hits);
-			Assert.Contains(play.Hits, hit => hit.StartsWith("timing Game/GameDuration/MainGameScene/"));
+			Assert.Contains("event PlayerStatistics/ScoreInOneGame/0-50/50", play.Hits);
+			Assert.Contains("event PlayerStatistics/CoinsInOneGame/0-5/5", play.Hits);
+			long duration = long.Parse(play.Hits.Single(hit => hit.StartsWith("timing Game/GameDuration/MainGameScene/")).Split('/').Last());
+			Assert.InRange(duration, 17000, 23000);
 			Assert.True(Play.Find("AnalyticsController").GetComponent<GoogleAnalyticsV3>().sessionActive);
 		}
 	}

@@ -19,11 +19,10 @@ public class GoogleAnalyticsV3 : MonoBehaviour
 {
 	public List<string> hits = new List<string>();
 	public bool sessionActive;
-	public int dispatches;
 
 	public void StartSession() { sessionActive = true; }
 	public void StopSession() { sessionActive = false; }
-	public void DispatchHits() { dispatches++; }
+	public void DispatchHits() { }
 
 	public void LogScreen(string title) { hits.Add("screen " + title); }
 	public void LogScreen(AppViewHitBuilder builder) { hits.Add("screen " + builder.description); }

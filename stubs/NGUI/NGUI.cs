@@ -37,8 +37,7 @@ public static class NGUIText
 public class UIButtonColor : MonoBehaviour
 {
 	public enum State { Normal, Hover, Pressed, Disabled }
-	public State state;
-	public void SetState(State value, bool instant) { state = value; }
+	public void SetState(State value, bool instant) { }
 }
 
 public class UIButton : UIButtonColor
@@ -51,10 +50,12 @@ public class UIButton : UIButtonColor
 		get { return buttonEnabled; }
 		set { buttonEnabled = value; SetState(value ? State.Normal : State.Disabled, true); }
 	}
-	/// <summary>A touch: runs the handlers only while the button is active, enabled and isEnabled.</summary>
+	/// <summary>Whether a touch reaches it: active, enabled and isEnabled.</summary>
+	public bool Answers { get { return gameObject.activeInHierarchy && enabled && buttonEnabled; } }
+	/// <summary>A touch: runs the handlers only while the button answers.</summary>
 	public bool Click()
 	{
-		if (!gameObject.activeInHierarchy || !enabled || !buttonEnabled) return false;
+		if (!Answers) return false;
 		foreach (var handler in onClick.ToArray()) handler();
 		return true;
 	}

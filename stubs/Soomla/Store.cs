@@ -1,6 +1,8 @@
 // Stand-in for the Soomla Store plug-in: store metadata, item balances kept in PlayerPrefs so they
 // last between runs, and billing. Billing is not rebuilt: a market purchase answers unpaid
-// (cancelled, nothing given) unless a test's own call sets StoreInventory.BillingPaysForTests.
+// (cancelled, nothing given) unless a test's own call sets StoreInventory.BillingPaysForTests. The
+// market's own record of what it was paid, per device (data folder), lives outside the game's
+// files and its restarts; restoring answers from it alone.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,8 +28,8 @@ namespace Soomla.Store
 
 	public abstract class VirtualItem
 	{
-		public string Name, Description, ItemId;
-		protected VirtualItem(string name, string description, string itemId) { Name = name; Description = description; ItemId = itemId; }
+		public string Name, ItemId;
+		protected VirtualItem(string name, string description, string itemId) { Name = name; ItemId = itemId; }
 		string Key { get { return "soomla.balance." + ItemId; } }
 		public int GetBalance() { return PlayerPrefs.GetInt(Key, 0); }
 		public int ResetBalance(int balance)
@@ -55,13 +57,11 @@ namespace Soomla.Store
 	public class MarketItem
 	{
 		public enum Consumable { NONCONSUMABLE, CONSUMABLE, SUBSCRIPTION }
-		public string ProductId;
 		public Consumable consumable;
 		public double Price;
 		public string MarketPriceAndCurrency;
 		public MarketItem(string productId, Consumable consumable, double price)
 		{
-			ProductId = productId;
 			this.consumable = consumable;
 			Price = price;
 			MarketPriceAndCurrency = "USD" + price.ToString(System.Globalization.CultureInfo.InvariantCulture);
@@ -164,10 +164,15 @@ namespace Soomla.Store
 			StoreEvents.OnSoomlaStoreInitialized();
 		}
 
-		/// <summary>Restores the purchases the market knows of: here, the balances already kept.</summary>
+		/// <summary>Restores the purchases the market knows of: each good sold for money is owned
+		/// exactly when the market was paid for it on this device, whatever the local balance says.</summary>
 		public static void RefreshInventory()
 		{
 			StoreEvents.OnRestoreTransactionsStarted();
+			List<string> paid;
+			StoreInventory.paid.TryGetValue(Application.persistentDataPath, out paid);
+			foreach (var good in StoreInfo.Goods)
+				if (good.PurchaseType is PurchaseWithMarket) good.ResetBalance(paid != null && paid.Contains(good.ItemId) ? 1 : 0);
 			StoreEvents.OnRestoreTransactionsFinished(true);
 		}
 	}
@@ -176,6 +181,9 @@ namespace Soomla.Store
 	{
 		/// <summary>Only a test sets this: the billing stand-in then pays instead of answering unpaid.</summary>
 		public static bool BillingPaysForTests;
+		/// <summary>The market's record: what it was paid for, per device. Readonly, so a restart of the
+		/// game (Engine.Reset) keeps it, as a server keeps it.</summary>
+		internal static readonly Dictionary<string, List<string>> paid = new Dictionary<string, List<string>>();
 		static int orders;
 
 		public static void BuyItem(string itemId, string payload)
@@ -188,6 +196,8 @@ namespace Soomla.Store
 				StoreEvents.OnMarketPurchaseCancelled(item);
 				return;
 			}
+			if (!paid.ContainsKey(Application.persistentDataPath)) paid[Application.persistentDataPath] = new List<string>();
+			paid[Application.persistentDataPath].Add(itemId);
 			item.Give(1);
 			StoreEvents.OnMarketPurchase(item, payload, new Dictionary<string, string> { { "orderId", "order." + (++orders) } });
 		}

@@ -9,11 +9,9 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
-		public Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public List<string> triggers = new List<string>();
 		public static int StringToHash(string name) { return name.GetHashCode(); }
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+		public void SetBool(string name, bool value) { }
 		public void SetTrigger(string name) { triggers.Add(name); }
 	}
 
@@ -82,6 +80,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		[SerializeField] Material shared;
+		public Material[] sharedMaterials = new Material[0];
 		Material ownMaterial;
 		Material[] ownMaterials;
 		/// <summary>As in the engine, the first read gives this renderer its own copy of the shared material.</summary>
@@ -90,9 +89,10 @@ namespace UnityEngine
 			get { return ownMaterial ?? (ownMaterial = shared == null ? new Material() : shared.Copy()); }
 			set { shared = value; ownMaterial = null; }
 		}
+		/// <summary>The first read gives this renderer its own copies of the materials the scene gave it.</summary>
 		public Material[] materials
 		{
-			get { return ownMaterials ?? (ownMaterials = new[] { material, new Material() }); }
+			get { return ownMaterials ?? (ownMaterials = Array.ConvertAll(sharedMaterials, m => m.Copy())); }
 		}
 	}
 

@@ -71,7 +71,11 @@ namespace UnityEngine
 		public static void Start(int scene) { LoadScene(scene, false, null); }
 
 		/// <summary>One frame of dt seconds, with the keys pressed in it.</summary>
-		public static void Step(float dt, params KeyCode[] keys)
+		public static void Step(float dt, params KeyCode[] keys) { Step(dt, null, keys); }
+
+		/// <summary>One frame whose touch input runs after the new objects' Start, as input reaches
+		/// the scripts in Update; an exception in it is logged as the engine logs a script's.</summary>
+		public static void Step(float dt, Action touch, params KeyCode[] keys)
 		{
 			if (quit) return;
 			frame++;
@@ -92,6 +96,10 @@ namespace UnityEngine
 					if (!mb.started && Live(mb)) { mb.started = true; more = true; Send(mb, "Start"); }
 			}
 			Physics();
+			if (touch != null)
+			{
+				try { touch(); } catch (Exception e) { Debug.LogException(e); }
+			}
 			foreach (var mb in Behaviours()) if (mb.started && Live(mb)) Send(mb, "Update");
 			foreach (var mb in Behaviours()) if (Live(mb)) RunInvokes(mb);
 			foreach (var mb in Behaviours())
@@ -488,7 +496,7 @@ namespace UnityEngine
 		public static float deltaTime, time, realtimeSinceStartup;
 	}
 
-	public enum KeyCode { None, A, D, P, S, LeftArrow, RightArrow, Escape }
+	public enum KeyCode { A, D, P, S, LeftArrow, RightArrow, Escape }
 
 	public static class Input
 	{

@@ -24,20 +24,16 @@ namespace UnityEngine
 					{
 						string[] parts = line.Split('\t');
 						string value = Uri.UnescapeDataString(parts[2]);
-						values[Uri.UnescapeDataString(parts[1])] = parts[0] == "i" ? (object)int.Parse(value)
-							: parts[0] == "f" ? (object)float.Parse(value, System.Globalization.CultureInfo.InvariantCulture) : value;
+						values[Uri.UnescapeDataString(parts[1])] = parts[0] == "i" ? (object)int.Parse(value) : value;
 					}
 				return values;
 			}
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static int GetInt(string key, int defaultValue = 0) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 
 		public static void Save()
@@ -45,9 +41,7 @@ namespace UnityEngine
 			var lines = new List<string>();
 			foreach (var pair in Values)
 			{
-				string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-				string value = pair.Value is float ? ((float)pair.Value).ToString("R", System.Globalization.CultureInfo.InvariantCulture) : pair.Value.ToString();
-				lines.Add(type + "\t" + Uri.EscapeDataString(pair.Key) + "\t" + Uri.EscapeDataString(value));
+				lines.Add((pair.Value is int ? "i" : "s") + "\t" + Uri.EscapeDataString(pair.Key) + "\t" + Uri.EscapeDataString(pair.Value.ToString()));
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllLines(FilePath, lines);
