@@ -63,6 +63,9 @@ public static class Scenes
 		return go;
 	}
 
+	/// <summary>The z of the player's place after k steps.</summary>
+	static float Slot(int k) { return -(20.8918f - 7 * QueueDistance) + k * QueueDistance; }
+
 	static T C<T>(GameObject go) where T : Component
 	{
 		T c = go.GetComponent<T>() ?? go.AddComponent<T>();
@@ -466,17 +469,19 @@ public static class Scenes
 		shortcut.disableObject = new List<GameObject> { Shared("startPopup") };
 		shortcut.enablingTween = new List<UIDelay> { C<UIDelay>(Shared("gatchaPlay")) };
 
-		var fight = O("FightingObstacle", null, 0, 0, 600);
+		// The scene's fixed obstacles stand on queue slots that a run reaches after the tutorial's
+		// five steps; nothing moves them on.
+		var fight = O("FightingObstacle", null, 0, 0, Slot(12));
 		fight.AddComponent<Animator>();
 		Model("Human", fight);
 		Box(Model("Char", fight), 0.8f, 2f, 0.8f, false);
 		C<FightingObstacle>(fight).texture = Assets<Texture>("Fighting", 2);
-		var manhole = O("SewerObstacle", null, 1, 0, 620);
+		var manhole = O("SewerObstacle", null, 1, 0, Slot(16));
 		Box(manhole, 0.8f, 1f, 0.8f, true);
 		Model("SewerMan", manhole, 0, -1f);
 		Model("Cap", manhole);
 		C<SewerObstacle>(manhole);
-		var dog = O("DogObstacle", null, -1, 0, 640);
+		var dog = O("DogObstacle", null, -1, 0, Slot(20));
 		dog.AddComponent<Animator>();
 		dog.AddComponent<BoxCollider>().isTrigger = true;
 		C<DogObstacle>(dog);
@@ -494,7 +499,7 @@ public static class Scenes
 		cars.trafficTexture = Assets<Texture>("TrafficLight", 2);
 		cars.signage = Model("Signage", crossing, -2.5f);
 		cars.snowman = Model("Snowman", crossing, -3f);
-		Box(O("Obstacle1", crossing, 3f), 2f, 2f, 1f, true);
+		Box(O("Obstacle1", crossing, 3f), 9f, 2f, 6f, true).center = new Vector3(-3.5f, 0, -2.5f);
 		var movement = new CarMovementController[2];
 		for (int i = 0; i < 2; i++)
 		{

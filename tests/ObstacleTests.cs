@@ -101,4 +101,35 @@ public class ObstacleTests
 			Assert.Equal(pace, play.Player.increamentValue);
 		}
 	}
+
+	[Fact]
+	public void ARunPassesTheFightingPairThenTheDogObstacleBitesAndChases()
+	{
+		using (var play = Play.Started())
+		{
+			float fighter = FightingObstacle.instance.transform.position.x;
+			for (int i = 0; i < 20; i++) play.Step();
+			Assert.False(play.Player.isBump);
+			Assert.True(play.Player.transform.position.z > FightingObstacle.instance.transform.position.z);
+			Assert.NotEqual(fighter, FightingObstacle.instance.transform.position.x);
+			Assert.Equal("Warning-Red", play.Player.warningRed.spriteName);
+			for (int i = 0; i < 6; i++) play.Step();
+			Assert.True(DogObstacle.instance.isMove);
+		}
+	}
+
+	[Fact]
+	public void ACarTurningAtTheIntersectionRunsOverThePlayerHeldOnTheCrossing()
+	{
+		using (var play = Play.Started())
+		{
+			for (int i = 0; i < 80 && !play.Player.isBump; i++)
+			{
+				float crossing = CarObstacle.instance.transform.position.z - play.Player.transform.position.z;
+				if (crossing > 1f && crossing < 4f) play.Wait(0.1f); else play.Step();
+			}
+			Assert.Equal(eDeadCause.DEAD_CAR, play.Player.deadCause);
+			Assert.Contains("event PlayerStatistics/DeadBy/Car/1", play.Hits);
+		}
+	}
 }

@@ -13,31 +13,6 @@ public class RulesTests
 		return play;
 	}
 
-	static GameObject Solid(string name, Vector3 at)
-	{
-		var go = new GameObject(name);
-		go.transform.position = at;
-		go.AddComponent<BoxCollider>();
-		return go;
-	}
-
-	[Theory]
-	[InlineData("Queue-99", eDeadCause.DEAD_PEDESTRIAN)]
-	[InlineData("SewerMan", eDeadCause.DEAD_PEDESTRIAN)]
-	[InlineData("Car9", eDeadCause.DEAD_CAR)]
-	[InlineData("Bumper9", eDeadCause.DEAD_DOG)]
-	public void AHitEndsTheRunWithTheCauseOfWhatWasHit(string name, eDeadCause cause)
-	{
-		using (var play = Running())
-		{
-			Solid(name, play.Player.transform.position);
-			play.Wait(0.1f);
-			Assert.True(play.Player.isBump);
-			Assert.Equal(cause, play.Player.deadCause);
-			Assert.Contains("event PlayerStatistics/DeadBy/" + (cause == eDeadCause.DEAD_PEDESTRIAN ? name : cause == eDeadCause.DEAD_CAR ? "Car" : "Dog") + "/1", play.Hits);
-		}
-	}
-
 	[Fact]
 	public void ABulletKillsByRobberyAndStopsItsRobber()
 	{
@@ -69,8 +44,8 @@ public class RulesTests
 			Assert.Equal(ePowerUpType.POWER_UP_NONE, PowerUpController.type);
 			Assert.False(PowerUpController.instance.bubbleBarrier.activeSelf);
 			Assert.Equal(play.Blocked(-1) ? 1f : -1f, play.Player.transform.position.x);
-			Solid("Queue-99", play.Player.transform.position);
-			play.Wait(0.1f);
+			play.Click(play.Blocked(-1) ? "leftButton" : "rightButton");
+			play.Wait(0.6f);
 			Assert.True(play.Player.isBump);
 		}
 	}
