@@ -1,6 +1,7 @@
 // The host program: plays the game from typed input, one command a line.
 //   press KEY      one frame with that key down (A, D, P, S, LeftArrow, RightArrow, Escape)
-//   click NAME     touches the active, enabled button of that name, then one frame
+//   click NAME     touches the active, enabled button of that name in the next frame
+//   drag left|right  in the character list, moves the cards one place, then one frame
 //   wait SECONDS   frames of 1/60 s
 // After each command it prints what changed on the screen: visible labels, visible sprites and
 // active popups, and the address the game opened. Options: --data DIR (PlayerPrefs and the database; or QUEUE_DATA), --seed N (or
@@ -47,6 +48,17 @@ public class Host
 		return false;
 	}
 
+	/// <summary>A drag of the character list by one card: -1 left, 1 right, while a card comes to the middle.</summary>
+	public bool Drag(int direction)
+	{
+		var cards = new List<Transform>();
+		foreach (GameObject go in Engine.Objects) if (go.GetComponent<Character>() != null) cards.Add(go.transform);
+		if (!cards.Exists(card => Math.Abs(card.position.x + direction * Scenes.CardSpacing) < 0.1f)) return false;
+		foreach (Transform card in cards) card.position += new Vector3(direction * Scenes.CardSpacing, 0, 0);
+		Engine.Step(FrameTime);
+		return true;
+	}
+
 	public string Run(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2);
@@ -57,9 +69,10 @@ public class Host
 		{
 			case "press" when Enum.TryParse(argument, true, out key): Press(key); break;
 			case "click": if (!Click(argument)) return "no active button " + argument + "\n"; break;
+			case "drag" when argument == "left" || argument == "right": if (!Drag(argument == "left" ? -1 : 1)) return "no card that way\n"; break;
 			case "wait" when float.TryParse(argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds): Wait(seconds); break;
 			case "": return string.Empty;
-			default: return "commands: press KEY (" + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + "), click NAME, wait SECONDS\n";
+			default: return "commands: press KEY (" + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + "), click NAME, drag left|right, wait SECONDS\n";
 		}
 		return Changes();
 	}

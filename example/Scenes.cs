@@ -12,6 +12,8 @@ public static class Scenes
 {
 	public const float QueueDistance = 2.05046f;
 	public const float StageWidth = 3 * QueueDistance;
+	/// <summary>The space between two cards of the character list.</summary>
+	public const float CardSpacing = 3f;
 	static readonly string[] poolNames = { "Ground", "Queue", "Bone", "Trap", "Sewer", "Child", "Monkey", "Robbery", "Gangster", "Mafia", "Uppercut", "Samurai" };
 	static readonly string[] hidden = { "gameOverPopup", "optionPopup", "htpPopup", "creditPopup", "pausePopup", "signInPopup", "signFailedPopup",
 		"getCharacterPopup", "characterPopup", "showGatchaPopup", "getCharacter", "charPart", "reviveOfferPopup", "resumePopup", "ratePopup",
@@ -634,8 +636,9 @@ public static class Scenes
 			var model = O(names[i], preview.gameObject);
 			O("Control", model);
 			Model("Decal", model);
+			O("PreviewName", model).AddComponent<UILabel>().text = names[i];
 			// The list opens on the second character, the first one to buy.
-			var card = O("Character" + (i + 1), null, 3 * (i - 1), 0, 0);
+			var card = O("Character" + (i + 1), null, CardSpacing * (i - 1), 0, 0);
 			Box(card, 1f, 1f, 1f, true);
 			var character = C<Character>(card);
 			character.id = i + 1;
@@ -645,12 +648,20 @@ public static class Scenes
 			if (card.transform.position.x == 0) focus.focusedChar = character;
 		}
 		Button(null, "buyButton", () => NGUIButtonController.instance.BuyCharacter());
-		Button(null, "selectButton");
+		Button(null, "selectButton", () => CharacterListController.instance.ResetRestart(), focus.SelectCharacter);
 		Button(null, "Back", () => NGUIButtonController.instance.GoToMainScreen(), () => CharacterListController.instance.ResetRestart());
-		var machine = Shared("gatchaMachine");
-		C<GatchaController>(O("GatchaController", machine));
-		Button(machine, "CloseGatcha", () => NGUIButtonController.instance.DisableGameObject(machine));
-		Button(null, "OpenGatcha", () => NGUIButtonController.instance.EnableGameObject(machine));
-		list.gatchaParticle = Particle("GatchaParticle", machine);
+		// The gacha's panel: the machine with its play button, the get-character popup, the particle.
+		var panel = O("gatchaPanel", ui);
+		var gatcha = C<GatchaController>(O("GatchaController", panel));
+		Button(Shared("gatchaMachine", panel), "PlayGatcha", () => GatchaController.instance.Play());
+		var popup = Shared("getCharacterPopup", panel);
+		Shared("getCharacter", popup);
+		Shared("charPart", popup);
+		gatcha.characterLabel = Label(popup, "gatchaCharacterName");
+		Button(panel, "CloseGatcha", () => NGUIButtonController.instance.DisableGameObject(panel));
+		Button(null, "OpenGatcha", () => NGUIButtonController.instance.EnableGameObject(panel));
+		list.gatchaParticle = Particle("GatchaParticle", panel);
+		Shared("startPopup").SetActive(false);
+		C<UISprite>(Shared("confirmationPopup")).color = new Color(0, 0, 0, 0);
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sits in the middle of the character list; the character it touches is the focused one, which
-/// Buy buys.
+/// Buy buys and Select chooses.
 /// </summary>
 public class CharacterCenterCollider : MonoBehaviour {
 
@@ -32,6 +32,16 @@ public class CharacterCenterCollider : MonoBehaviour {
 			CharacterListController.instance.charPreviewFocus.SetActive(false);
 		CharacterListController.instance.charPreviewFocus = CharacterPreview.charGO[character.charName];
 		CharacterListController.instance.charPreviewFocus.SetActive(true);
+	}
+
+	/// <summary>
+	/// The select button: the next run is played as the focused character.
+	/// </summary>
+	public void SelectCharacter() {
+		PlayerPrefs.SetInt("CharacterID", focusedChar.id - 1);
+		PlayerPrefs.SetString("CharacterName", focusedChar.charName);
+		PlayerPrefs.Save();
+		NGUIButtonController.instance.GoToMainScreen();
 	}
 
 	/// <summary>

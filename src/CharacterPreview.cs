@@ -12,7 +12,7 @@ public class CharacterPreview : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// The dictionaries are static, so setup runs once; later instances reuse the first set of
+		// The dictionaries are static; OnDestroy empties them, so each visit fills them with its own
 		// objects.
 		if (charGO.Count == 0) {
 			int i =0;
@@ -27,5 +27,9 @@ public class CharacterPreview : MonoBehaviour {
 				i++;
 			}
 		}
+	}
+
+	void OnDestroy() {
+		charGO.Clear();
 	}
 }

@@ -64,6 +64,10 @@ public class DatabaseController {
 			isGot ? 1 : 0, name);
 	}
 
+	public static void SetCharPartGot(string name, int charPartGot) {
+		Database.ExecuteNonQuery("UPDATE CharData SET charPartGot = @p0 WHERE name = @p1", charPartGot, name);
+	}
+
 	/// <summary>
 	/// Made from the rows the first time it is read, then kept in PlayerPrefs.
 	/// </summary>

@@ -34,6 +34,7 @@ public class StoreTests
 			Assert.Contains(play.Hits, hit => hit.StartsWith("timing Loading/MainGameSceneToCharacterListScene/MainGameScene/"));
 			Assert.Equal("Master Kai", CharacterCenterCollider.instance.characterCode);
 			Assert.True(CharacterListController.instance.charPreviewFocus.activeSelf);
+			play.Click("OpenGatcha");
 			play.Press(KeyCode.Escape);
 			Assert.Equal(2, Application.loadedLevel);
 			play.Click("CloseGatcha");
@@ -50,18 +51,78 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void TheBackKeyClosesTheGetCharacterPopupAndCountsTheOwnedCharacters()
+	public void TheGameOversGatchaButtonPlaysOnceForACharacterAndTheBackKeyClosesItsPopup()
 	{
-		using (var play = InList("isGotList", "'31"))
+		using (var play = Play.Started("soomla.balance.currency_coin", "150", "isGotList", "'31"))
 		{
-			Play.Find("getCharacterPopup").SetActive(true);
-			CharacterListController.instance.gatchaParticle.Play();
+			play.Player.PlayerDead();
+			play.Wait(0.5f);
+			play.Click("NoThanks");
+			play.Wait(1f);
+			play.Click("gatchaPlay");
+			play.Wait(0.5f);
+			CharData got = DatabaseController.RetrieveDataFromName(play.Screen["gatchaCharacterName"]);
+			Assert.True(got.isGot);
+			Assert.Equal(1, DatabaseController.GetRealCharIsGot(got.id - 1));
+			Assert.Equal(50, QueueStoreHandler.Coins);
+			Assert.Equal("No", PlayerPrefs.GetString("PlayGatcha"));
+			Assert.False(Play.Find("gatchaMachine").activeSelf);
+			Assert.True(CharacterListController.instance.gatchaParticle.isPlaying);
 			play.Press(KeyCode.Escape);
 			Assert.False(Play.Find("getCharacterPopup").activeSelf);
 			Assert.True(Play.Find("gatchaMachine").activeSelf);
 			Assert.False(CharacterListController.instance.gatchaParticle.isPlaying);
 			Assert.Equal(100.0, GooglePlayGames.PlayGamesPlatform.Instance.progress["achievement_20"]);
 			Assert.False(GooglePlayGames.PlayGamesPlatform.Instance.progress.ContainsKey("achievement_21"));
+		}
+	}
+
+	[Fact]
+	public void TheGatchaIsRefusedWithFewerThanAHundredCoins()
+	{
+		using (var play = InList("soomla.balance.currency_coin", "99"))
+		{
+			Assert.False(Play.Find("gatchaPanel").activeSelf);
+			play.Click("OpenGatcha");
+			play.Click("PlayGatcha");
+			Assert.Equal(99, QueueStoreHandler.Coins);
+			Assert.False(play.Screen.ContainsKey("getCharacterPopup"));
+			Assert.Single(DatabaseController.RetrieveDataList(), data => data.isGot);
+		}
+	}
+
+	[Fact]
+	public void DraggingFocusesACardAndTheSelectedOnePlaysTheNextRunsAfterARestartToo()
+	{
+		using (var play = InList("isGotList", "'5"))
+		{
+			Assert.True(play.Screen.ContainsKey("buyButton"));
+			Assert.True(play.host.Drag(-1));
+			Assert.Equal("Walkman", play.Screen["PreviewName"]);
+			Assert.False(play.Screen.ContainsKey("buyButton"));
+			play.Click("selectButton");
+			play.Wait(0.5f);
+			Assert.Equal(1, Application.loadedLevel);
+			play.StartRun();
+			Assert.Equal("Walkman", play.Player.characterName);
+			play.Restart();
+			Assert.Equal("Walkman", play.Player.characterName);
+			Assert.Equal(2, PlayerPrefs.GetInt("CharacterID"));
+		}
+	}
+
+	[Fact]
+	public void ASecondVisitToTheListShowsOnlyTheFocusedPreview()
+	{
+		using (var play = InList())
+		{
+			play.Click("Back");
+			play.Wait(0.5f);
+			play.Click("CharacterList");
+			play.Wait(0.5f);
+			Assert.Equal("Master Kai", play.Screen["PreviewName"]);
+			Assert.Single(CharacterPreview.charGO.Values, preview => preview.activeSelf);
+			Assert.True(CharacterListController.instance.charPreviewFocus.activeSelf);
 		}
 	}
 
