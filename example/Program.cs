@@ -4,8 +4,8 @@
 //   drag left|right  in the character list, moves the cards one place, then one frame
 //   wait SECONDS   frames of 1/60 s
 // After each command it prints what changed on the screen: visible labels, visible sprites and
-// active popups, and the address the game opened. Options: --data DIR (PlayerPrefs and the database; or QUEUE_DATA), --seed N (or
-// QUEUE_SEED).
+// active popups, and the address the game opened. Options: --data DIR (PlayerPrefs and the
+// database; or QUEUE_DATA), --seed N (or QUEUE_SEED); with QUEUE_DEBUG set, errors print whole.
 using System;
 using System.Collections.Generic;
 using System.IO;
