@@ -64,24 +64,21 @@ public class MenuTests
 	{
 		using (var play = Play.Started("ratePlayNumber", "9"))
 		{
-			play.Player.PlayerDead();
-			play.Wait(0.5f);
-			play.Click("NoThanks");
-			play.Wait(1f);
+			play.GameOver();
 			Assert.True(play.Screen.ContainsKey("ratePopup"));
 			play.Click("Later");
 			Assert.Equal("Later", PlayerPrefs.GetString("rateState"));
 			Assert.Equal(0, PlayerPrefs.GetInt("ratePlayNumber"));
 			Assert.False(play.Screen.ContainsKey("ratePopup"));
+			PlayerPrefs.SetInt("ratePlayNumber", 13);
+			for (int gameOver = 14; gameOver <= 15; gameOver++)
+			{
+				play.Click("Retry");
+				play.StartRun();
+				play.GameOver();
+				Assert.Equal(gameOver == 15, play.Screen.ContainsKey("ratePopup"));
+			}
 		}
-	}
-
-	static void GameOver(Play play)
-	{
-		play.Player.PlayerDead();
-		play.Wait(0.5f);
-		play.Click("NoThanks");
-		play.Wait(1f);
 	}
 
 	[Fact]
@@ -90,7 +87,7 @@ public class MenuTests
 		using (var play = new Play(1, "First", "1"))
 		{
 			play.StartRun();
-			GameOver(play);
+			play.GameOver();
 			Assert.True(play.Screen.ContainsKey("trialSystemPopup"));
 			string first = play.Screen["TrialName1"], second = play.Screen["TrialName2"];
 			Assert.NotEqual(first, second);
@@ -102,7 +99,7 @@ public class MenuTests
 			{
 				Assert.Equal(first, play.Player.characterName);
 				play.StartRun();
-				GameOver(play);
+				play.GameOver();
 				if (run < 2) play.Click("Retry");
 				play.Wait(0.5f);
 			}

@@ -94,8 +94,10 @@ public class ObstacleTests
 			var bone = Next<BoneObstacle>(play, StageGenerator.instance.SetBoneObstacle);
 			StepTo(play, bone.boneModel.transform.position.x);
 			Assert.Equal(pace, play.Player.normalSpeed);
-			float change = play.Player.increamentValue / pace;
-			Assert.True(System.Math.Abs(change - 1.3f) < 1e-4 || System.Math.Abs(change - 0.7f) < 1e-4);
+			var kind = bone.boneModel.GetComponent<BoneMovementController>();
+			bool increase = kind.GetComponent<MeshFilter>().mesh == kind.meshs[0];
+			Assert.Equal(increase ? 1.3f : 0.7f, play.Player.increamentValue / pace, 4);
+			Assert.Equal(increase, play.Player.isBoneBark);
 			Assert.Equal(5f, play.Player.boneTimerValue);
 			play.Wait(5f);
 			Assert.Equal(pace, play.Player.increamentValue);

@@ -92,6 +92,15 @@ public class Play : IDisposable
 		Wait(2f);
 	}
 
+	/// <summary>Ends the run as a death does and declines the revive, to the game over screen.</summary>
+	public void GameOver()
+	{
+		Player.PlayerDead();
+		Wait(0.5f);
+		Click("NoThanks");
+		Wait(1f);
+	}
+
 	/// <summary>Whether something solid stands in the lane at the next queue slot.</summary>
 	public bool Blocked(float lane)
 	{

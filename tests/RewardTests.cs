@@ -30,10 +30,7 @@ public class RewardTests
 			Assert.Equal(2, play.Player.coinReceive);
 			Assert.Equal("2", play.Player.coinLabel.text);
 			Assert.Equal(0, QueueStoreHandler.Coins);
-			play.Player.PlayerDead();
-			play.Wait(1f);
-			play.Click("NoThanks");
-			play.Wait(1f);
+			play.GameOver();
 			Assert.Equal(2, QueueStoreHandler.Coins);
 			Assert.True(play.Screen.ContainsKey("freeCoinObject"));
 			Assert.False(Play.Find("gatchaPlay").activeSelf);
@@ -73,7 +70,7 @@ public class RewardTests
 			Bump(play);
 			Assert.False(play.Screen.ContainsKey("reviveOfferPopup"));
 			play.Wait(1f);
-			Assert.True(play.Screen.ContainsKey("gameOverPopup") || play.Screen.ContainsKey("trialSystemPopup"));
+			Assert.True(play.Screen.ContainsKey("gameOverPopup"));
 		}
 	}
 
@@ -85,10 +82,7 @@ public class RewardTests
 			for (int run = 1; run <= 3; run++)
 			{
 				play.StartRun();
-				play.Player.PlayerDead();
-				play.Wait(0.5f);
-				play.Click("NoThanks");
-				play.Wait(1f);
+				play.GameOver();
 				Assert.Equal(run == 3, play.Screen.ContainsKey("adsButton"));
 				if (run < 3) { play.Click("Retry"); play.Wait(0.5f); }
 			}
@@ -103,8 +97,6 @@ public class RewardTests
 	{
 		using (var play = new Play(1, Play.Played("soomla.balance.currency_coin", "100")))
 		{
-			Assert.True(Play.Find("gatchaPlay").GetComponent<TweenPosition>().enabled);
-			string hint = Play.Find("TapHint").transform.localPosition.ToString();
 			play.Wait(4f);
 			Assert.False(Play.Find("TapHint").activeSelf);
 			play.StartRun();
@@ -118,6 +110,14 @@ public class RewardTests
 			Assert.True(praise.localPosition.x > 300f);
 			play.Wait(2.5f);
 			Assert.False(praise.gameObject.activeSelf);
+
+			play.GameOver();
+			var bounce = Play.Find("gatchaPlay").GetComponent<TweenPosition>();
+			Assert.True(bounce.enabled);
+			play.Wait(0.5f);
+			Assert.False(bounce.enabled);
+			play.Wait(2f);
+			Assert.True(bounce.enabled);
 		}
 	}
 }

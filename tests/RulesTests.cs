@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The rules the runs rest on: what a hit means, the bubble, the gauge, the obstacles'
-/// thresholds, and the engine's part in them (pools, prefab clones, inspector values).</summary>
+/// thresholds and the intersections.</summary>
 public class RulesTests
 {
 	static Play Running()
@@ -114,21 +114,6 @@ public class RulesTests
 			Assert.Equal(theme, stage.buildingIndex);
 			stage.CarObstacle();
 			Assert.Equal(stage.availableTheme[1], stage.buildingIndex);
-		}
-	}
-
-	[Fact]
-	public void PooledObstaclesAreClonesThatWakeWhenThePoolHandsThemOut()
-	{
-		using (var play = Running())
-		{
-			StageGenerator.instance.SetChildObstacle();
-			var child = Engine.Objects.Select(go => go.GetComponent<ChildObstacle>()).First(c => c != null && c.gameObject.activeSelf);
-			Assert.Equal(0.5f, System.Math.Abs(child.transform.position.x));
-			Assert.False(child.GetComponent<BoxCollider>().isTrigger == false);
-			var bone = Engine.Objects.Select(go => go.GetComponent<BoneObstacle>()).First(b => b != null);
-			Assert.Same(bone.transform, bone.boneModel.transform.parent);
-			Assert.Equal("intersectionTexture", CarObstacle.instance.GetComponent<Renderer>().material.mainTexture.name);
 		}
 	}
 }

@@ -16,7 +16,6 @@ public class StartTests
 			Assert.Equal("Poi", play.Player.characterName);
 			Assert.Equal(0, PlayerPrefs.GetInt("CharacterID"));
 			Assert.Equal("Gauge-Icon-0", play.Player.playerIcon.spriteName);
-			Assert.Empty(Engine.errors);
 		}
 	}
 

@@ -55,10 +55,7 @@ public class StoreTests
 	{
 		using (var play = Play.Started("soomla.balance.currency_coin", "150", "isGotList", "'31"))
 		{
-			play.Player.PlayerDead();
-			play.Wait(0.5f);
-			play.Click("NoThanks");
-			play.Wait(1f);
+			play.GameOver();
 			play.Click("gatchaPlay");
 			play.Wait(0.5f);
 			CharData got = DatabaseController.RetrieveDataFromName(play.Screen["gatchaCharacterName"]);
@@ -74,6 +71,12 @@ public class StoreTests
 			Assert.False(CharacterListController.instance.gatchaParticle.isPlaying);
 			Assert.Equal(100.0, GooglePlayGames.PlayGamesPlatform.Instance.progress["achievement_20"]);
 			Assert.False(GooglePlayGames.PlayGamesPlatform.Instance.progress.ContainsKey("achievement_21"));
+
+			play.Restart();
+			play.Click("CharacterList");
+			play.Wait(0.5f);
+			Assert.False(Play.Find("gatchaPanel").activeSelf);
+			Assert.Equal(50, QueueStoreHandler.Coins);
 		}
 	}
 
@@ -178,10 +181,7 @@ public class StoreTests
 		using (var play = Play.Started())
 		{
 			for (int i = 0; i < 4; i++) play.Step();
-			play.Player.PlayerDead();
-			play.Wait(0.5f);
-			play.Click("NoThanks");
-			play.Wait(1f);
+			play.GameOver();
 			play.Click("fbButton");
 			play.Wait(0.1f);
 			Assert.True(SoomlaProfile.IsLoggedIn(Provider.FACEBOOK));
@@ -206,10 +206,7 @@ public class StoreTests
 			play.Click("Resume");
 			play.Player.score = 50;
 			play.Player.coinGet = 5;
-			play.Player.PlayerDead();
-			play.Wait(0.5f);
-			play.Click("NoThanks");
-			play.Wait(1f);
+			play.GameOver();
 			Assert.Equal("screen LoadingScene", play.Hits[0]);
 			Assert.Contains("screen MainGameScene", play.Hits);
 			Assert.Contains("event PlayerStatistics/ScoreInOneGame/0-50/50", play.Hits);
