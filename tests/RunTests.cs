@@ -85,7 +85,8 @@ public class RunTests
 				play.Click("NoThanks");
 				play.Wait(1f);
 				play.Click(button);
-				if (button == "Quit") play.Click("Play");
+				Assert.False(play.Screen.ContainsKey("startPopup"));
+				if (button == "Quit") { play.Wait(Host.FrameTime); play.Click("Play"); }
 				play.Wait(3f);
 				Assert.True(play.Player.isPlay);
 				Assert.False(play.Screen.ContainsKey("startPopup"));

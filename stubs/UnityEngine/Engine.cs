@@ -83,6 +83,9 @@ namespace UnityEngine
 			Time.time += dt;
 			Time.realtimeSinceStartup += dt;
 			Input.pressed = new HashSet<KeyCode>(keys);
+			var loads = pendingLoads.ToArray();
+			pendingLoads.Clear();
+			foreach (var load in loads) LoadScene(load.Key, load.Value != null, load.Value);
 			var due = later.ToArray();
 			later.Clear();
 			foreach (Action action in due)
@@ -107,9 +110,6 @@ namespace UnityEngine
 					if (mb.gameObject.activeInHierarchy && !co.done && Ready(co)) Advance(mb, co);
 			foreach (var mb in Behaviours()) if (mb.started && Live(mb)) Send(mb, "LateUpdate");
 			Input.pressed = new HashSet<KeyCode>();
-			var loads = pendingLoads.ToArray();
-			pendingLoads.Clear();
-			foreach (var load in loads) LoadScene(load.Key, load.Value != null, load.Value);
 		}
 
 		static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.isEnabled && mb.gameObject.activeInHierarchy; }
