@@ -80,10 +80,7 @@ public class RunTests
 		{
 			foreach (string button in new[] { "Quit", "Retry" })
 			{
-				play.Player.PlayerDead();
-				play.Wait(0.5f);
-				play.Click("NoThanks");
-				play.Wait(1f);
+				play.GameOver();
 				play.Click(button);
 				Assert.False(play.Screen.ContainsKey("startPopup"));
 				if (button == "Quit") { play.Wait(Host.FrameTime); play.Click("Play"); }
