@@ -71,6 +71,11 @@ public class ButtonSoundController : MonoBehaviour
 
     public void PlaySound(string type)
     {
+        if (PlayerPrefs.GetInt("SFX") != 1 && PlayerPrefs.HasKey("SFX"))
+        {
+            return;
+        }
+
         switch (type)
         {
             // Matches exact strings, unlike the name-based overload.

@@ -7,9 +7,9 @@ public class CarMovementController : MonoBehaviour {
 	private Quaternion startRotation;
 	private Quaternion targetRotation;
 	/// <summary>
-	/// Speed is shared by all cars; any car's SetTurn or ResetCar changes it for every car.
+	/// Each car keeps its own speed; its SetTurn, turn point and ResetCar change it.
 	/// </summary>
-	private static float speed = 25f;
+	private float speed = 25f;
 	public static bool isMove = true;
 	public int carNo;
 	public static bool isSingleCar;

@@ -956,7 +956,7 @@ public class PlayerController : MonoBehaviour
             // Every 30 points the dog's fill rate rises by addValue, capped at maxValue.
             if (score%30 == 0 && score > 0)
             {
-                increamentValue = (increamentValue >= maxValue) ? maxValue : increamentValue + addValue;
+                increamentValue = (increamentValue + addValue >= maxValue) ? maxValue : increamentValue + addValue;
             }
 
             #endregion Dog

@@ -131,10 +131,10 @@ public class Pool : MonoBehaviour
 			}
 		}
 
-		// AddAndReturnEntity returns null when the prefab lacks PooledEntity, so this line would
-		// then throw.
+		// AddAndReturnEntity returns null when the prefab lacks PooledEntity; that null is handed on.
 		var tempPool = AddAndReturnEntity ();
-		tempPool.gameObject.SetActive (false);
+		if (tempPool != null)
+			tempPool.gameObject.SetActive (false);
 		return tempPool;
 	}
 		

@@ -171,13 +171,13 @@ public class QueueStoreHandler : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Calls made before SetCurrencyFromStore hit a null coin item, and that exception is
-	/// swallowed, so those coins are lost without any message.
+	/// Calls made before SetCurrencyFromStore hit a null coin item; that exception is caught and
+	/// logged as an error, and those coins are lost.
 	/// </summary>
 	public static void IncreaseCoin(int amount) {
 		try{
 		instance.coins.Give(amount);
-		}catch(NullReferenceException){}
+		}catch(NullReferenceException){Debug.LogError("IncreaseCoin before SetCurrencyFromStore: " + amount + " coins lost");}
 	}
 	
 	/// <summary>

@@ -118,11 +118,15 @@ public class SocialController : MonoBehaviour {
 
     void onLoginFailed(Provider provider, string message, string payload){		
 		Debug.Log("onLoginFailed: error = " + message);
+		ProfileEvents.OnLoginFinished -= onLoginFacebook;
+		ProfileEvents.OnLoginFinished -= onLoginTwitter;
 		isBusy = false;
 	}
 	
 	public void onLoginCancelled(Provider provider, string payload) {
         Debug.Log("onLoginCancelled");
+		ProfileEvents.OnLoginFinished -= onLoginFacebook;
+		ProfileEvents.OnLoginFinished -= onLoginTwitter;
 		isBusy = false;
     }
 
@@ -189,7 +193,7 @@ public class SocialController : MonoBehaviour {
 			}
 			else if (!SoomlaProfile.IsLoggedIn(Provider.FACEBOOK))
 			{
-				// Subscribed on every login attempt and removed only after a successful login.
+				// Subscribed on every login attempt; removed once the login holds, fails or is cancelled.
 				ProfileEvents.OnLoginFinished += instance.onLoginFacebook;;
 				SoomlaProfile.Login(Provider.FACEBOOK);
 			}
@@ -202,7 +206,8 @@ public class SocialController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unsubscribes itself and shares only once the login actually holds.
+	/// Unsubscribes itself and shares only once the login actually holds; the share's answer then
+	/// clears isBusy.
 	/// </summary>
 	void onLoginFacebook (UserProfile userProfileJson, string payload) {
 		Debug.Log("onLoginFacebook: isLoggedIn = " + SoomlaProfile.IsLoggedIn(Provider.FACEBOOK));
@@ -210,7 +215,8 @@ public class SocialController : MonoBehaviour {
 			ProfileEvents.OnLoginFinished -= onLoginFacebook;;
 			ShareImpl(Provider.FACEBOOK);	
 		}
-		isBusy = false;
+		else
+			isBusy = false;
 	}
 	
 	/// <summary>
@@ -240,7 +246,8 @@ public class SocialController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unsubscribes itself and shares only once the login actually holds.
+	/// Unsubscribes itself and shares only once the login actually holds; the share's answer then
+	/// clears isBusy.
 	/// </summary>
 	void onLoginTwitter (UserProfile userProfileJson, string payload) {
 		Debug.Log("onLoginTwitter: isLoggedIn = " + SoomlaProfile.IsLoggedIn(Provider.TWITTER));
@@ -248,6 +255,7 @@ public class SocialController : MonoBehaviour {
 			ProfileEvents.OnLoginFinished -= onLoginTwitter;;
 			ShareImpl(Provider.TWITTER);	
 		}
-		isBusy = true;
+		else
+			isBusy = false;
 	}
 }

@@ -153,7 +153,8 @@ public class StageGenerator : MonoBehaviour {
 							break;
 						case "Franken CookieStein":
 							random = Random.Range(0, 10);
-							ground.ToggleFranken(3, true);
+							if(random > 4)
+								ground.ToggleFranken(3, true);
 							break;
 						case "Unicorn":
 							random = Random.Range(0, ground.unicornTheme.Length);
@@ -579,7 +580,8 @@ public class StageGenerator : MonoBehaviour {
 						break;
 					case "Franken CookieStein":
 						random = Random.Range(0, 10);
-						ground.ToggleFranken(3, true);
+						if(random > 4)
+							ground.ToggleFranken(3, true);
 						break;
 					case "Unicorn":
 						random = Random.Range(0, ground.unicornTheme.Length);

@@ -93,7 +93,7 @@ public class TutorialController : MonoBehaviour
         tempPosition.x = leftPosition;
         instance.tweenPosition.from = tempPosition;
         // Snaps the cursor to the new start at once instead of waiting for the tween.
-        instance.tweenPosition.transform.position = tempPosition;
+        instance.tweenPosition.transform.localPosition = tempPosition;
         
         tempPosition = instance.tapLabel.transform.localPosition;
         tempPosition.x = leftPosition;
@@ -118,7 +118,7 @@ public class TutorialController : MonoBehaviour
         tempPosition = instance.tweenPosition.from;
         tempPosition.x = rightPosition;
         instance.tweenPosition.from = tempPosition;
-        instance.tweenPosition.transform.position = tempPosition;
+        instance.tweenPosition.transform.localPosition = tempPosition;
 
         tempPosition = instance.tapLabel.transform.localPosition;
         tempPosition.x = rightPosition;
@@ -162,7 +162,7 @@ public class TutorialController : MonoBehaviour
     {
         instance.readyGoSprite.SetDimensions(580, 206);
         instance.readyGoSprite.spriteName = "Start-Go";
-        StartCoroutine(PlayerController.instance.Hide(CinematicController.instance.readyGoSprite.gameObject));
+        StartCoroutine(PlayerController.instance.Hide(instance.readyGoSprite.gameObject));
         // The tutorial counts as done only once Go is reached.
         PlayerPrefs.SetInt("First", 1);
 

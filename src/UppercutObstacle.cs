@@ -293,6 +293,7 @@ public class UppercutObstacle : PooledEntity
 		// mid-uppercut.
 		isTimer = true;
 		victimPosition.y = 0;
+		playerPosition.y = 0;
 		speed = 0;
 		playerSpeed = 0;
 		isLoopingUppercut = false;

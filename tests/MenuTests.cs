@@ -24,8 +24,12 @@ public class MenuTests
 			Assert.Equal("[Button-Vibrate-Off]", play.Screen["vibrateSprite"]);
 			Assert.False(play.Screen.ContainsKey("soundSprite"));
 			Assert.Same(play.Player.cameraPrefab[1], Camera.main);
-			Assert.True(Play.Find("ButtonSoundController").GetComponent<AudioSource>().plays > 0);
+			AudioSource buttonSound = Play.Find("ButtonSoundController").GetComponent<AudioSource>();
+			Assert.True(buttonSound.plays > 0);
+			int plays = buttonSound.plays;
+			play.Wait(1f);
 			play.Press(KeyCode.Escape);
+			Assert.Equal(plays, buttonSound.plays);
 			Assert.True(play.Screen.ContainsKey("pausePopup"));
 			play.Click("Resume");
 			Assert.False(play.Player.isPause);

@@ -65,10 +65,11 @@ public class RulesTests
 			play.Wait(0.35f);
 
 			play.Player.score = 29;
-			play.Player.increamentValue = 0.0048f;
+			play.Player.increamentValue = 0.004f;
 			play.Step();
-			Assert.Equal(0.0053f, play.Player.increamentValue, 5);
+			Assert.Equal(0.0045f, play.Player.increamentValue, 5);
 			play.Player.score = 59;
+			play.Player.increamentValue = 0.0048f;
 			play.Step();
 			Assert.Equal(0.005f, play.Player.increamentValue, 5);
 		}

@@ -182,6 +182,13 @@ public class StoreTests
 		{
 			for (int i = 0; i < 4; i++) play.Step();
 			play.GameOver();
+			SoomlaProfile.CancelsLoginForTests = true;
+			play.Click("fbButton");
+			play.Wait(0.1f);
+			play.Click("fbButton");
+			play.Wait(0.1f);
+			SoomlaProfile.CancelsLoginForTests = false;
+			play.Click("fbButton");
 			play.Click("fbButton");
 			play.Wait(0.1f);
 			Assert.True(SoomlaProfile.IsLoggedIn(Provider.FACEBOOK));
@@ -191,7 +198,8 @@ public class StoreTests
 			Assert.Contains("social Facebook/Share/player", play.Hits);
 			play.Click("twButton");
 			play.Wait(0.1f);
-			Assert.StartsWith("TWITTER: In OMFQ", SoomlaProfile.posts.Last());
+			Assert.StartsWith("TWITTER: In OMFQ", SoomlaProfile.posts[1]);
+			Assert.Equal(2, SoomlaProfile.posts.Count);
 			Assert.True(play.Screen.ContainsKey("twCheck"));
 		}
 	}

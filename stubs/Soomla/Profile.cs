@@ -1,6 +1,7 @@
 // Stand-in for the Soomla Profile plug-in, a sign-in and sharing service that is not rebuilt:
-// initialising, logging in and posting always succeed, answer a frame later as the service would,
-// and keep what was posted.
+// initialising, logging in and posting succeed (a login is cancelled, as a player cancels it, only
+// while a test's own call sets SoomlaProfile.CancelsLoginForTests), answer a frame later as the
+// service would, and keep what was posted.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -31,6 +32,7 @@ namespace Soomla.Profile
 	{
 		public static List<string> posts = new List<string>();
 		static Dictionary<Provider, UserProfile> profiles = new Dictionary<Provider, UserProfile>();
+		public static bool CancelsLoginForTests;
 
 		public static void Initialize() { Engine.Later(() => ProfileEvents.OnSoomlaProfileInitialized()); }
 
@@ -40,6 +42,7 @@ namespace Soomla.Profile
 		{
 			Engine.Later(() =>
 			{
+				if (CancelsLoginForTests) { ProfileEvents.OnLoginCancelled(provider, string.Empty); return; }
 				profiles[provider] = new UserProfile { Provider = provider, Username = "player" };
 				ProfileEvents.OnLoginFinished(profiles[provider], string.Empty);
 			});
