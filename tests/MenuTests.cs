@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 12, 13, 14, 15 and 20: pause and options, the back key, the rate reminder, the
-/// daily trial, and moving between scenes.</summary>
+/// <summary>Pause and options, the back key, the rate reminder, the daily trial, and moving
+/// between scenes.</summary>
 public class MenuTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 7, 9 and 10: obstacles, power-ups and bones, placed in the next queue slot.</summary>
+/// <summary>Obstacles, power-ups and bones, placed in the next queue slot.</summary>
 public class ObstacleTests
 {
 	static T Next<T>(Play play, System.Action place, int ahead = 1) where T : Component

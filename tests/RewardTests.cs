@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 8, 11, 19 and 22: coins, revives, ads and the HUD's effects.</summary>
+/// <summary>Coins, revives, ads and the HUD's effects.</summary>
 public class RewardTests
 {
 	/// <summary>Steps into the occupied lane and waits for the death to settle.</summary>

@@ -3,7 +3,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 4 to 11 and 22: a run from the first step to game over.</summary>
+/// <summary>A run from the first step to game over.</summary>
 public class RunTests
 {
 	[Fact]

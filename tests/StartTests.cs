@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1, 2, 3 and 21: start-up, the intro, the first-run tutorial, the debug keys.</summary>
+/// <summary>Start-up, the intro, the first-run tutorial, the debug keys.</summary>
 public class StartTests
 {
 	[Fact]

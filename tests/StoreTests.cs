@@ -4,7 +4,7 @@ using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 13, 16, 17, 18 and 20: the scenes, the store, sharing and analytics.</summary>
+/// <summary>The scenes, the store, sharing and analytics.</summary>
 public class StoreTests
 {
 	static Play InList(params string[] prefs)
