@@ -44,9 +44,9 @@ public class Pool : MonoBehaviour
 		pool.transform.parent = ObjectPoolManager.Container;
 
 		// Populate runs immediately, so the returned pool already holds its instances.
-		var old = pool.AddComponent<Pool> ();
-		old.Populate (obj, amount);
-		return old;
+		var newPool = pool.AddComponent<Pool> ();
+		newPool.Populate (obj, amount);
+		return newPool;
 	}
 
 	/// <summary>
@@ -57,7 +57,7 @@ public class Pool : MonoBehaviour
 		// keep a reference to original object
 		this.obj = obj;
 		for (int i = 0; i < amount; i++) {
-			var entity = Instantiate (obj) as GameObject;
+			var entity = Instantiate (obj);
 			PooledEntity pooledEntity = entity.GetComponent<PooledEntity> ();
 
 			if (pooledEntity == null) {
@@ -84,7 +84,7 @@ public class Pool : MonoBehaviour
 	public PooledEntity AddAndReturnEntity(){
 		// Continues numbering after Populate, so with 3 prefilled the next name ends in "-04".
 		index++;
-		var entity = Instantiate (obj) as GameObject;
+		var entity = Instantiate (obj);
 		PooledEntity pooledEntity = entity.GetComponent<PooledEntity> ();
 
 		if( pooledEntity == null){

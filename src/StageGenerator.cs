@@ -167,7 +167,7 @@ public class StageGenerator : MonoBehaviour {
 
 			// The first two segments get no queue; only the third one carries a coin.
 			if(i > 2) {
-				var isCoin = i == 3? true : false;
+				var isCoin = i == 3;
 				ground.PopulateQueue(isCoin, false);
 			}
 			ground.Activate();
@@ -231,27 +231,27 @@ public class StageGenerator : MonoBehaviour {
 		queuePosition.x = -2;
 		ScoreFlagPlacement();
 
-		string img = string.Empty;
+		string npcName = string.Empty;
 		switch(buildingIndex) {
 			case 3:
-				img = "Gangster";
+				npcName = "Gangster";
 			break;
 			case 7:
-				img = "Mafia";
+				npcName = "Mafia";
 			break;
 			default:
-				img = "Robbery";
+				npcName = "Robbery";
 			break;
 		}
 
-		var obstacle = (RobberObstacle)ObjectPoolManager.GetEntityFromPool(img);
+		var obstacle = (RobberObstacle)ObjectPoolManager.GetEntityFromPool(npcName);
 		obstacle.transform.position = queuePosition;
 		obstacle.Activate();
 	}
 
 	public void SetUppercutObstacle() {
-		string img = buildingIndex==1 ? "Samurai" : "Uppercut";
-		var obstacle = (UppercutObstacle)ObjectPoolManager.GetEntityFromPool(img);
+		string npcName = buildingIndex==1 ? "Samurai" : "Uppercut";
+		var obstacle = (UppercutObstacle)ObjectPoolManager.GetEntityFromPool(npcName);
 		
 		QueuePositionCondition();
 		queuePosition.x = obstacle.transform.position.x;
@@ -293,7 +293,7 @@ public class StageGenerator : MonoBehaviour {
 		}
 
 		// This repeats the signage choice made by the switch above and gives the same result.
-		carObstacle.signage.SetActive(buildingIndex==2 || buildingIndex == 4 ? true : false);
+		carObstacle.signage.SetActive(buildingIndex==2 || buildingIndex == 4);
 
 		// After intersectionCounterLimit intersections (3), moves on to the next theme in the
 		// shuffled list, wrapping at the end.
