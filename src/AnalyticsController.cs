@@ -161,8 +161,7 @@ public class AnalyticsController : MonoBehaviour {
 	static string ConstructTimingKey(string timingCategory, string timingName, string timingLabel) {
 		// Parts are joined with dots, so a category, name or label containing a dot will split
 		// wrongly when deconstructed.
-		string key = timingCategory + "." + timingName + "." + timingLabel;
-		return key;
+		return timingCategory + "." + timingName + "." + timingLabel;
 	}
 
 	// helper for deconstructing key

@@ -27,7 +27,6 @@ public class Character : MonoBehaviour {
 		if (part == 1 || partGot >= part)
 			return string.Empty;
 
-		string s = partGot + "/" + part;
-		return s;
+		return partGot + "/" + part;
 	}
 }

@@ -20,7 +20,7 @@ public class CinematicController : MonoBehaviour {
 	/// Keeps a copy of the spawned character, with its skin texture, for the intro.
 	/// </summary>
 	public void SetCharacter(GameObject character, Texture texture) {
-		introCharacter = (GameObject)Instantiate(character);
+		introCharacter = Instantiate(character);
 		introCharacter.name = "IntroChar";
 		introCharacter.transform.parent = transform;
 		introCharacter.transform.localPosition = Vector3.zero;

@@ -70,7 +70,7 @@ public class TrapObstacle : PooledEntity
 				audioSource.Play ();
 			}
 
-			playerXform = player.playerChar.transform as Transform;
+			playerXform = player.playerChar.transform;
 			oriPlayerY = playerXform.position.y;
 
 			player.isMoveEnabled = false;

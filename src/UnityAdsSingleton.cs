@@ -6,7 +6,7 @@ public class UnityAdsSingleton : MonoBehaviour
     /// <summary>
     /// Every third CountingDown call offers the ad, and the button shows only if an ad is ready.
     /// </summary>
-    public static int counterForAds = 3;
+    public static int counterForAds = counterReset;
     private const int counterReset = 3;
     public static UnityAdsSingleton instance;
     public GameObject adsButton;
